@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// What every test shares: the engine back to no scene and empty PlayerPrefs, the scripts' static
+/// state cleared, frames run, buttons clicked, and the proxy setting that points the time server's
+/// fixed URL at this machine.
+/// </summary>
+public abstract class Game
+{
+    // A free loopback port for the time server stand-in; http_proxy is read once per process.
+    protected static readonly int TimePort = FreePort();
+    protected readonly StringWriter log = new StringWriter();
+
+    static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+        return port;
+    }
+
+    protected Game()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", null);
+        Host.Reset();
+        Host.Log = log;
+        Console.SetIn(new StringReader(""));
+        AdsX2.doubleMoney = false;
+        AdsLevelUp.levelUp = false;
+        AdsSuperPower.superPower = false;
+        UnityAdsScript.pubReload = false;
+        GameController.isLose = false;
+        GameController.parachute = 0;
+        GameController.rateTime = 0;
+    }
+
+    protected static void Run(float seconds, float frame = 1f / 60)
+    {
+        for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / frame)); i++)
+        {
+            Host.Frame(frame);
+        }
+    }
+
+    // Runs frames until the condition holds, for waits on a real request; at most a few seconds.
+    protected static void RunUntil(Func<bool> condition)
+    {
+        var end = DateTime.UtcNow.AddSeconds(5);
+        while (!condition() && DateTime.UtcNow < end)
+        {
+            Host.Frame(1f / 60);
+            System.Threading.Thread.Sleep(1);
+        }
+        Assert.True(condition());
+    }
+
+    protected static GameObject Find(string name) => GameObject.Find(name);
+
+    protected static string TextOf(string name) => Find(name).GetComponent<Text>().text;
+
+    protected static bool Click(string name) => Host.Click(Find(name).GetComponent<Button>());
+
+    protected static T Add<T>(string name, Action<T> wire = null) where T : Component, new()
+    {
+        T component = null;
+        Host.Build(() =>
+        {
+            component = (Find(name) ?? new GameObject(name)).AddComponent<T>();
+            wire?.Invoke(component);
+        });
+        return component;
+    }
+
+    protected static GameObject Obj(string name, bool active = true, params Type[] components)
+    {
+        var go = new GameObject(name);
+        foreach (var type in components) go.AddComponent(type);
+        go.SetActive(active);
+        return go;
+    }
+}
