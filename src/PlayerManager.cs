@@ -156,7 +156,7 @@ public class PlayerManager : MonoBehaviour
             if(itemCed>=500000 && PlayerPrefs.GetInt("Achete"+8)==0)  
             {
                 PlayerPrefs.SetInt("Achete"+8, 1);
-                Camera.main.GetComponent<DailyReward>().UnlockDay4();
+                Camera.main.GetComponent<DailyReward>().UnlockDay8();
             }
             else
             {
@@ -166,7 +166,7 @@ public class PlayerManager : MonoBehaviour
                     if (PlayerPrefs.GetInt("Achete"+4)==0)
                     {
                     PlayerPrefs.SetInt("Achete"+4, 1);
-                    Camera.main.GetComponent<DailyReward>().UnlockDay8();
+                    Camera.main.GetComponent<DailyReward>().UnlockDay4();
                     }
                 }
             }

@@ -65,6 +65,24 @@ public abstract class Game
         Assert.True(condition());
     }
 
+    // Scene 1 of the start, stage 0, after its first frame.
+    protected static void LoadStage()
+    {
+        Scenes.Register();
+        Host.LoadScene(1);
+        Run(0);
+    }
+
+    protected static GameController Controller => Camera.main.GetComponent<GameController>();
+
+    // One piece of an item's debris reaches the "coins" collector.
+    protected static void PayOnePiece(int item = 0)
+    {
+        GameObject[] items = { Controller.Ball, Controller.Carote };
+        GameObject scratch = UnityEngine.Object.Instantiate(items[item].GetComponent<PlayerManager>().BallScratch);
+        scratch.transform.GetChild(0).SendMessage("OnTriggerEnter2D", Find("coins").GetComponent<Collider2D>());
+    }
+
     protected static GameObject Find(string name) => GameObject.Find(name);
 
     protected static string TextOf(string name) => Find(name).GetComponent<Text>().text;
