@@ -17,8 +17,17 @@ using Xunit;
 public abstract class Game
 {
     // A free loopback port for the time server stand-in; http_proxy is read once per process.
-    protected static readonly int TimePort = FreePort();
+    protected static readonly int TimePort;
     protected readonly StringWriter log = new StringWriter();
+
+    static Game()
+    {
+        TimePort = FreePort();
+    }
+
+    // The time server stand-in on TimePort, until disposed.
+    protected static IDisposable TimeServerRunning()
+        => TimeServer.Start("--urls", "http://127.0.0.1:" + TimePort, "--Logging:LogLevel:Default=Warning");
 
     static int FreePort()
     {
