@@ -53,6 +53,10 @@ public static class Program
                         Console.WriteLine("cannot click " + (words.Length > 1 ? words[1] : ""));
                     }
                     Run(FrameTime);
+                    if (target)
+                    {
+                        Console.WriteLine(words[1] + ":" + Texts(target.transform));
+                    }
                     break;
                 case "key":
                     if (words.Length < 2 || !Enum.TryParse(words[1], out KeyCode key))
@@ -130,6 +134,18 @@ public static class Program
                 piece.SendMessage("OnTriggerEnter2D", GameObject.Find("coins").GetComponent<Collider2D>());
             }
         }
+    }
+
+    // The texts a button shows on itself and its children.
+    static string Texts(Transform button)
+    {
+        Text text = button.GetComponent<Text>();
+        string texts = text && text.text != "" ? "  " + text.text : "";
+        for (int i = 0; i < button.childCount; i++)
+        {
+            texts += Texts(button.GetChild(i));
+        }
+        return texts;
     }
 
     static void Show()

@@ -26,7 +26,7 @@ public class GetReward : MonoBehaviour
     /// </summary>
     public void Start()
     {
-        if (gameObject.name == "CLAIMX3")
+        if (gameObject.name == "CLAIMX3" && !adButton)
         {
             adButton = GetComponent<Button>();
             if (adButton)
