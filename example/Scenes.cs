@@ -319,7 +319,12 @@ public static class Scenes
         manager.Particule = Particles("Particule", card);
         manager.Tuto = tuto;
         manager.Alerte = Obj("Alerte", card, false);
-        manager.Etoile = Enumerable.Range(0, 4).Select(i => Obj("Etoile" + i, card).AddComponent<Image>().gameObject).ToArray();
+        Image[] stars = Enumerable.Range(0, 4).Select(i => Obj("Etoile" + i, card).AddComponent<Image>()).ToArray();
+        foreach (Image star in stars)
+        {
+            star.color = Color.grey;
+        }
+        manager.Etoile = stars.Select(star => star.gameObject).ToArray();
         manager.EtoileReward = Animated("EtoileReward", card);
         manager.Fill = Obj("Fill", card).AddComponent<Image>();
     }

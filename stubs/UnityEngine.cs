@@ -485,6 +485,7 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         internal static readonly List<string> openedUrls = new List<string>();
         static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
+        static readonly Dictionary<(Type, string, bool), MethodInfo> messages = new Dictionary<(Type, string, bool), MethodInfo>();
         internal static NetworkReachability reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         internal static int frameCount, vibrations;
         internal static bool building;
@@ -665,11 +666,12 @@ namespace UnityEngine
         // is started as a coroutine.
         internal static void Call(Component target, string method, object value)
         {
-            var candidates = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .Where(m => m.Name == method && m.GetParameters().Length <= (value == null ? 0 : 1))
-                .OrderByDescending(m => m.GetParameters().Length).ToList();
-            if (candidates.Count == 0) return;
-            MethodInfo info = candidates[0];
+            var key = (target.GetType(), method, value == null);
+            if (!messages.TryGetValue(key, out MethodInfo info))
+                messages[key] = info = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .Where(m => m.Name == method && m.GetParameters().Length <= (value == null ? 0 : 1))
+                    .OrderByDescending(m => m.GetParameters().Length).FirstOrDefault();
+            if (info == null) return;
             Run(() =>
             {
                 object result = info.Invoke(target, info.GetParameters().Length == 1 ? new[] { value } : null);

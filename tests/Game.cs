@@ -62,6 +62,25 @@ public abstract class Game
         }
     }
 
+    // Frames with the contacts the start's host loop delivers.
+    protected static void RunContacts(float seconds)
+    {
+        for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds * 60)); i++)
+        {
+            Host.Frame(1f / 60);
+            Program.Contacts();
+        }
+    }
+
+    protected static void Tap()
+    {
+        Host.SetTouches(new Touch { position = new Vector2(540, 960), phase = TouchPhase.Began });
+        RunContacts(0);
+        Host.SetTouches();
+    }
+
+    protected static int Items() => GameObject.FindGameObjectsWithTag("Player").Length;
+
     // Runs frames until the condition holds, for waits on a real request; at most a few seconds.
     protected static void RunUntil(Func<bool> condition)
     {
