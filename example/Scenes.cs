@@ -115,41 +115,6 @@ public static class Scenes
         claim.GetComponent<Button>().onClick.AddListener(claim.Claim);
         Reward("CLAIMX3", coinsReward, rewardValue, levelManager.CoinsRewardAnim, noNetwork);
 
-        // Main camera: production, daily reward, time server, saws
-        GameObject camera = Obj("Main Camera");
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
-        GameController controller = camera.AddComponent<GameController>();
-        controller.Ball = items[0];
-        controller.Carote = items[1];
-        controller.GSM = items[2];
-        controller.Tortue = items[3];
-        controller.Pomme = items[4];
-        controller.Licorne = items[5];
-        controller.Caca = items[6];
-        controller.Scientifique = items[7];
-        controller.Mémé = items[8];
-        controller.Tuto = Obj("TutoCadeau", null, false);
-        controller.Tuto4 = Obj("Tuto4", null, false);
-        controller.Cadeau = Button("Cadeau", levelManager.OpenCadeu, null, false);
-        controller.Cadeau.AddComponent<Animator>();
-        controller.Boost = Animated("Boost");
-        DailyReward daily = camera.AddComponent<DailyReward>();
-        daily.Ecraseur = Sprites("Ecraseur", 14);
-        daily.Reward = Animated("CrusherReward", null, false);
-        daily.EcraseurO = Obj("UnlockedCrusher", daily.Reward);
-        daily.EcraseurO.AddComponent<Image>();
-        CoinsRewardInternet internet = camera.AddComponent<CoinsRewardInternet>();
-        internet.GetCoins = coinsReward;
-        internet.GetCoinsButton = claim.gameObject;
-        internet.Cadeau = gift;
-        SawSelecter saws = camera.AddComponent<SawSelecter>();
-        saws.Saw = Sprites("Saw", 4);
-        saws.SawG = Obj("SawG");
-        saws.SawG.AddComponent<Image>();
-        saws.SawD = Obj("SawD");
-        saws.SawD.AddComponent<Image>();
-
         // Item cards
         GameObject[] itemTuto = { counter.Tuto2, Obj("Tuto3", null, false), Obj("TutoItems", null, false) };
         Card("Item0", 0, 20, 2, itemTuto, playerUpgarde);
@@ -219,11 +184,47 @@ public static class Scenes
         power.uiText = Label("Time", powerButton);
         power.Machine = Animated("Machine");
         power.Machine.AddComponent<Image>();
-        power.Tuto = controller.Tuto4;
+        power.Tuto = Obj("Tuto4", null, false);
         power.MenuBonus = Obj("MenuBonus");
         power.DetectNetwork = noNetwork;
         power.Vid = Obj("Vid", powerButton);
         power.tuto = Obj("TutoFree", null, false);
+
+        // Main camera: production, daily reward, time server, saws. Its scripts start after the
+        // shop's, which move the keys saved without a stage to stage 0 first.
+        GameObject camera = Obj("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        GameController controller = camera.AddComponent<GameController>();
+        controller.Ball = items[0];
+        controller.Carote = items[1];
+        controller.GSM = items[2];
+        controller.Tortue = items[3];
+        controller.Pomme = items[4];
+        controller.Licorne = items[5];
+        controller.Caca = items[6];
+        controller.Scientifique = items[7];
+        controller.Mémé = items[8];
+        controller.Tuto = Obj("TutoCadeau", null, false);
+        controller.Tuto4 = power.Tuto;
+        controller.Cadeau = Button("Cadeau", levelManager.OpenCadeu, null, false);
+        controller.Cadeau.AddComponent<Animator>();
+        controller.Boost = Animated("Boost");
+        DailyReward daily = camera.AddComponent<DailyReward>();
+        daily.Ecraseur = Sprites("Ecraseur", 14);
+        daily.Reward = Animated("CrusherReward", null, false);
+        daily.EcraseurO = Obj("UnlockedCrusher", daily.Reward);
+        daily.EcraseurO.AddComponent<Image>();
+        CoinsRewardInternet internet = camera.AddComponent<CoinsRewardInternet>();
+        internet.GetCoins = coinsReward;
+        internet.GetCoinsButton = claim.gameObject;
+        internet.Cadeau = gift;
+        SawSelecter saws = camera.AddComponent<SawSelecter>();
+        saws.Saw = Sprites("Saw", 4);
+        saws.SawG = Obj("SawG");
+        saws.SawG.AddComponent<Image>();
+        saws.SawD = Obj("SawD");
+        saws.SawD.AddComponent<Image>();
     }
 
     static GameObject Obj(string name, GameObject parent = null, bool active = true)

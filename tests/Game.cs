@@ -111,6 +111,26 @@ public abstract class Game
         scratch.transform.GetChild(0).SendMessage("OnTriggerEnter2D", Find("coins").GetComponent<Collider2D>());
     }
 
+    protected static readonly Color Blue = new Color(0, 0, 1), Yellow = new Color(1, 1, 0), Grey = new Color(0.3f, 0.3f, 0.3f);
+
+    // A shop tab as the menu wires it: its own Image, the three menus, the other tabs and titles.
+    protected static ChangeMenu Tab(string name, GameObject tuto3 = null) => Add<ChangeMenu>(name, tab =>
+    {
+        if (!tab.GetComponent<Image>()) tab.gameObject.AddComponent<Image>();
+        tab.colorBlue = tab.colorB = Blue;
+        tab.colorYellow = Yellow;
+        tab.colorGrey = tab.colorG = Grey;
+        tab.MenuMachine = Find("MenuMachine") ?? new GameObject("MenuMachine");
+        tab.MenuItems = Find("MenuItems") ?? new GameObject("MenuItems");
+        tab.MenuCrusher = Find("MenuCrusher") ?? new GameObject("MenuCrusher");
+        tab.ButtonMachine = Find("TabMachine") ?? Obj("TabMachine", true, typeof(Image));
+        tab.ButtonItems = Find("TabItems") ?? Obj("TabItems", true, typeof(Image));
+        tab.ButtonCrusher = Find("TabCrusher") ?? Obj("TabCrusher", true, typeof(Image));
+        tab.Tuto3 = tuto3 ?? new GameObject("Tuto3");
+        tab.MT = (Find("MT") ?? Obj("MT", true, typeof(Text))).GetComponent<Text>();
+        tab.MI = (Find("MI") ?? Obj("MI", true, typeof(Text))).GetComponent<Text>();
+    });
+
     protected static GameObject Find(string name) => GameObject.Find(name);
 
     protected static string TextOf(string name) => Find(name).GetComponent<Text>().text;
@@ -127,6 +147,23 @@ public abstract class Game
         });
         return component;
     }
+
+    // A script on a button (Image, Button, Animator) whose unset object, Text and Image fields get
+    // objects of their own, as a scene would wire them.
+    protected static T Wired<T>(string name, Action<T> wire = null) where T : Component, new() => Add<T>(name, c =>
+    {
+        if (!c.GetComponent<Image>()) c.gameObject.AddComponent<Image>();
+        if (!c.GetComponent<Button>()) c.gameObject.AddComponent<Button>();
+        if (!c.GetComponent<Animator>()) c.gameObject.AddComponent<Animator>();
+        foreach (var field in typeof(T).GetFields().Where(f => f.GetValue(c) == null))
+        {
+            if (field.FieldType == typeof(GameObject))
+                field.SetValue(c, Obj(field.Name, true, typeof(Image), typeof(Text), typeof(Animator), typeof(ParticleSystem)));
+            else if (field.FieldType == typeof(Text) || field.FieldType == typeof(Image))
+                field.SetValue(c, Obj(field.Name, true, field.FieldType).GetComponent<Graphic>());
+        }
+        wire?.Invoke(c);
+    });
 
     protected static GameObject Obj(string name, bool active = true, params Type[] components)
     {

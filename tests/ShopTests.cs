@@ -1,0 +1,208 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ShopTests : Game
+{
+    static ItemsManager Card(string name) => Find(name).GetComponent<ItemsManager>();
+    static string Price(ItemsManager card) => card.priceText.GetComponent<Text>().text;
+
+    [Fact]
+    public void BuyUnlocksALockedItemThenUpgradesItAndTooFewCoinsChangeNothing()
+    {
+        LoadStage();
+        ItemsManager card = Card("Item1");
+        PlayerPrefs.SetFloat("coinsCounter", 100);
+        Run(0);
+        Assert.True(Click("Item1"));
+        Assert.Equal((1, 200f, 10f), (PlayerPrefs.GetInt("Items1"), PlayerPrefs.GetFloat("priceItems1"), PlayerPrefs.GetFloat("valueItems1")));
+        Assert.Equal((1, 1, 0f), (PlayerPrefs.GetInt("ItemsNumber0"), PlayerPrefs.GetInt("Items"), PlayerPrefs.GetFloat("coinsCounter")));
+        Assert.Equal("$200", Price(card));
+
+        PlayerPrefs.SetFloat("coinsCounter", 250);
+        Run(0);
+        Assert.True(Click("Item1"));
+        // price beginprice x (2 + level), value x (1 + level)
+        Assert.Equal((2, 300f, 20f), (PlayerPrefs.GetInt("Items1"), PlayerPrefs.GetFloat("priceItems1"), PlayerPrefs.GetFloat("valueItems1")));
+        Assert.Equal(50, PlayerPrefs.GetFloat("coinsCounter"));
+        Assert.Equal(("$300", "$20"), (Price(card), card.ValueText.GetComponent<Text>().text));
+        Assert.Equal(1f / 3, card.Fill.fillAmount, 3);
+
+        Run(0);
+        Assert.False(Click("Item1"));
+        card.Buy();
+        Assert.Equal((2, 300f, 50f), (PlayerPrefs.GetInt("Items1"), PlayerPrefs.GetFloat("priceItems1"), PlayerPrefs.GetFloat("coinsCounter")));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ProgressStartsALongerSegmentAfterLevelsFourTenAndTwentyOne()
+    {
+        LoadStage();
+        ItemsManager card = Card("Item1");
+        foreach (var (level, steps) in new[] { (4, 5), (10, 10), (21, 22), (5, 5) })
+        {
+            PlayerPrefs.SetInt("Items1", level);
+            PlayerPrefs.SetInt("nbrUp1", 2);
+            PlayerPrefs.SetInt("nbrToUp1", 5);
+            PlayerPrefs.SetFloat("coinsCounter", 1e9f);
+            card.Buy();
+            Assert.Equal(level + 1, PlayerPrefs.GetInt("Items1"));
+            Assert.Equal((level == 5 ? 3 : 0, steps), (PlayerPrefs.GetInt("nbrUp1"), PlayerPrefs.GetInt("nbrToUp1")));
+        }
+    }
+
+    [Fact]
+    public void StarsLightAtTheMilestonesAndTheRewardPlaysOnceEach()
+    {
+        LoadStage();
+        ItemsManager card = Card("Item1");
+        PlayerPrefs.SetInt("nbrToUp1", 5);
+        foreach (var (level, star) in new[] { (4, 1), (10, 2), (21, 3) })
+        {
+            PlayerPrefs.SetInt("Items1", level);
+            card.SendMessage("Start");
+            Assert.Equal(Color.white, card.Etoile[star].GetComponent<Image>().color);
+            Assert.Equal(star, PlayerPrefs.GetInt("finish1"));
+            Assert.True(card.EtoileReward.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("EtoileReward"));
+            Run(1.1f);
+        }
+        card.SendMessage("Start");
+        Assert.False(card.EtoileReward.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("EtoileReward"));
+        Assert.Equal(Color.grey, Card("Item0").Etoile[1].GetComponent<Image>().color);
+    }
+
+    [Fact]
+    public void LevelTwentyTwoShowsTheCheckMarkAndDisablesTheCard()
+    {
+        PlayerPrefs.SetInt("Items1", 22);
+        PlayerPrefs.SetFloat("coinsCounter", 1e9f);
+        LoadStage();
+        Run(0);
+        ItemsManager card = Card("Item1");
+        Assert.True(card.Validate.activeSelf);
+        Assert.False(card.priceText.activeSelf);
+        Assert.False(card.GetComponent<Button>().interactable);
+    }
+
+    [Fact]
+    public void ItemEffectsFollowTheItemsLevel()
+    {
+        int[] levels = { 2, 5, 12, 21 };
+        var selectors = new ItemsAnimSelector[4];
+        for (int nbr = 0; nbr < 4; nbr++)
+        {
+            PlayerPrefs.SetInt("Items" + nbr, levels[nbr]);
+            selectors[nbr] = Add<ItemsAnimSelector>("Item" + nbr, s =>
+            {
+                s.Explosion = Obj("Explosion", false);
+                s.Nuages = Obj("Nuages", false);
+                s.Cercles = Obj("Cercles", false);
+            });
+            selectors[nbr].nbr = nbr;
+        }
+        Run(0);
+        Run(0);
+        string Effects(ItemsAnimSelector s) => (s.Explosion && s.Explosion.activeSelf ? "E" : "") + (s.Nuages && s.Nuages.activeSelf ? "N" : "") + (s.Cercles && s.Cercles.activeSelf ? "C" : "");
+        Assert.Equal(new[] { "", "E", "EN", "ENC" }, System.Array.ConvertAll(selectors, Effects));
+        Assert.False(selectors[0].Explosion);
+    }
+
+    [Fact]
+    public void EachMachineUpgradeSpendsItsPriceAndMovesItsValue()
+    {
+        LoadStage();
+        PlayerPrefs.SetFloat("coinsCounter", 2000);
+        Run(0);
+        Assert.True(Click("Cadence"));
+        Assert.True(Click("Force"));
+        Assert.True(Click("Reload"));
+        Assert.Equal((20f, 2.9f), (PlayerPrefs.GetFloat("priceCadence0"), PlayerPrefs.GetFloat("timeCadence0")), Tolerance);
+        Assert.Equal((20f, 1.4f), (PlayerPrefs.GetFloat("priceForce0"), PlayerPrefs.GetFloat("timeForce0")), Tolerance);
+        Assert.Equal((20f, 1.45f), (PlayerPrefs.GetFloat("priceReload0"), PlayerPrefs.GetFloat("timeReload0")), Tolerance);
+        Assert.Equal(1970, PlayerPrefs.GetFloat("coinsCounter"));
+        Assert.Equal(("$20", "1 / 2.9s"), (Texts("Cadence")));
+        Assert.Equal(("$20", "1.4"), (Texts("Force")));
+        Assert.Equal(("$20", "1.45s"), (Texts("Reload")));
+
+        UpgradeNumber number = Wired<UpgradeNumber>("Number");
+        Run(0);
+        Assert.Equal(("$1.00K", "1"), (number.priceNumberText.text, number.timeNumberText.text));
+        number.Buy();
+        Assert.Equal((2f, 1e6f, 970f), (PlayerPrefs.GetFloat("timeNumber"), PlayerPrefs.GetFloat("priceNumber"), PlayerPrefs.GetFloat("coinsCounter")));
+        Assert.Equal(("$1.00M", "2"), (number.priceNumberText.text, number.timeNumberText.text));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void UpgradesStopAtTheirMaximum()
+    {
+        PlayerPrefs.SetFloat("timeCadence0", 0.6f);
+        PlayerPrefs.SetFloat("priceCadence0", 100);
+        PlayerPrefs.SetFloat("timeForce0", 15.8f);
+        PlayerPrefs.SetFloat("timeReload0", 0.08f);
+        PlayerPrefs.SetFloat("timeNumber", 3);
+        PlayerPrefs.SetFloat("coinsCounter", 1e12f);
+        LoadStage();
+        UpgradeNumber number = Wired<UpgradeNumber>("Number");
+        Run(0);
+        Find("Cadence").GetComponent<UpgradeCadence>().Buy();
+        Assert.Equal(1000, PlayerPrefs.GetFloat("priceCadence0"));
+        Find("Force").GetComponent<UpgradeForce>().Buy();
+        Find("Reload").GetComponent<UpgradeReload>().Buy();
+        number.Buy();
+        Assert.Equal(16, PlayerPrefs.GetFloat("timeForce0"));
+        Assert.Equal(0.03f, PlayerPrefs.GetFloat("timeReload0"), 4);
+        Assert.Equal(4, PlayerPrefs.GetFloat("timeNumber"));
+        Assert.Equal(("MAX", "MAX", "MAX"), (Texts("Force").Item1, Texts("Reload").Item1, number.priceNumberText.text));
+
+        PlayerPrefs.SetFloat("timeCadence0", 0.15f);
+        Find("Cadence").SendMessage("Start");
+        Assert.Equal("MAX", Texts("Cadence").Item1);
+        float coins = PlayerPrefs.GetFloat("coinsCounter");
+        number.Buy();
+        Find("Force").GetComponent<UpgradeForce>().Buy();
+        Find("Cadence").GetComponent<UpgradeCadence>().Buy();
+        Run(0);
+        Assert.Equal(coins, PlayerPrefs.GetFloat("coinsCounter"));
+        Assert.False(Find("Cadence").GetComponent<Button>().interactable);
+        Assert.False(number.GetComponent<Button>().interactable);
+    }
+
+    [Fact]
+    public void FirstUseCopiesUnsuffixedKeysToStageZeroAndSeedsStageOne()
+    {
+        PlayerPrefs.SetFloat("timeForce", 5);
+        PlayerPrefs.SetFloat("priceForce", 80);
+        PlayerPrefs.SetFloat("timeReload", 1.2f);
+        PlayerPrefs.SetFloat("priceReload", 40);
+        PlayerPrefs.SetFloat("timeCadence", 2);
+        PlayerPrefs.SetFloat("priceCadence", 30);
+        LoadStage();
+        Assert.Equal((5f, 80f), (PlayerPrefs.GetFloat("timeForce0"), PlayerPrefs.GetFloat("priceForce0")));
+        Assert.Equal((1.2f, 40f), (PlayerPrefs.GetFloat("timeReload0"), PlayerPrefs.GetFloat("priceReload0")));
+        Assert.Equal((2f, 30f), (PlayerPrefs.GetFloat("timeCadence0"), PlayerPrefs.GetFloat("priceCadence0")));
+
+        Wired<UpgradeForce>("Force1", u => u.stage = 1);
+        Wired<UpgradeReload>("Reload1", u => u.stage = 1);
+        Wired<UpgradeCadence>("Cadence1", u => u.stage = 1);
+        Run(0);
+        Assert.Equal((1f, 1000f), (PlayerPrefs.GetFloat("timeForce1"), PlayerPrefs.GetFloat("priceForce1")));
+        Assert.Equal((1.5f, 1000f), (PlayerPrefs.GetFloat("timeReload1"), PlayerPrefs.GetFloat("priceReload1")));
+        Assert.Equal((3f, 1000f), (PlayerPrefs.GetFloat("timeCadence1"), PlayerPrefs.GetFloat("priceCadence1")));
+    }
+
+    static readonly System.Collections.Generic.IEqualityComparer<(float, float)> Tolerance = new Near();
+
+    class Near : System.Collections.Generic.IEqualityComparer<(float, float)>
+    {
+        public bool Equals((float, float) x, (float, float) y) => System.Math.Abs(x.Item1 - y.Item1) < 1e-4 && System.Math.Abs(x.Item2 - y.Item2) < 1e-4;
+        public int GetHashCode((float, float) obj) => 0;
+    }
+
+    static (string, string) Texts(string button)
+    {
+        Transform t = Find(button).transform;
+        return (t.GetChild(0).GetComponent<Text>().text, t.GetChild(1).GetComponent<Text>().text);
+    }
+}
