@@ -209,7 +209,7 @@ public class OfflineTests : Game
     }
 
     [Fact]
-    public void ClaimX3PaysThreeTimesOnEveryClaim()
+    public void ClaimX3ShowsOneAdAndPaysThreeTimesOnEveryClaim()
     {
         EasyMobile.RuntimeManager.Init();
         Add<CoinsRewardInternet>("Main Camera", c =>
@@ -225,6 +225,7 @@ public class OfflineTests : Game
             Assert.True(Host.Click(x3.GetComponent<Button>()));
             Run(0);
             Assert.Equal(300 * claim, PlayerPrefs.GetFloat("coinsCounter"));
+            Assert.Equal(claim, Regex.Matches(log.ToString(), "Rewarded ad ClaimX3 shown").Count);
         }
         Assert.Empty(Host.Errors);
     }
