@@ -53,7 +53,7 @@ public static class Program
                         Console.WriteLine("cannot click " + (words.Length > 1 ? words[1] : ""));
                     }
                     Run(FrameTime);
-                    if (target)
+                    if (target && Texts(target.transform) != "")
                     {
                         Console.WriteLine(words[1] + ":" + Texts(target.transform));
                     }

@@ -172,4 +172,13 @@ public abstract class Game
         go.SetActive(active);
         return go;
     }
+
+    // Pairs of floats equal within a tolerance.
+    protected class Near : System.Collections.Generic.IEqualityComparer<(float, float)>
+    {
+        readonly float tolerance;
+        public Near(float tolerance) { this.tolerance = tolerance; }
+        public bool Equals((float, float) x, (float, float) y) => Math.Abs(x.Item1 - y.Item1) < tolerance && Math.Abs(x.Item2 - y.Item2) < tolerance;
+        public int GetHashCode((float, float) obj) => 0;
+    }
 }

@@ -159,12 +159,4 @@ public class MotionTests : Game
             Assert.Equal(moved ? 0.2f : 0, layout.Convoyeur.transform.position.y);
         }
     }
-
-    class Near : System.Collections.Generic.IEqualityComparer<(float, float)>
-    {
-        readonly float tolerance;
-        public Near(float tolerance) { this.tolerance = tolerance; }
-        public bool Equals((float, float) x, (float, float) y) => System.Math.Abs(x.Item1 - y.Item1) < tolerance && System.Math.Abs(x.Item2 - y.Item2) < tolerance;
-        public int GetHashCode((float, float) obj) => 0;
-    }
 }

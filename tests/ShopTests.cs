@@ -117,9 +117,9 @@ public class ShopTests : Game
         Assert.True(Click("Cadence"));
         Assert.True(Click("Force"));
         Assert.True(Click("Reload"));
-        Assert.Equal((20f, 2.9f), (PlayerPrefs.GetFloat("priceCadence0"), PlayerPrefs.GetFloat("timeCadence0")), Tolerance);
-        Assert.Equal((20f, 1.4f), (PlayerPrefs.GetFloat("priceForce0"), PlayerPrefs.GetFloat("timeForce0")), Tolerance);
-        Assert.Equal((20f, 1.45f), (PlayerPrefs.GetFloat("priceReload0"), PlayerPrefs.GetFloat("timeReload0")), Tolerance);
+        Assert.Equal((20f, 2.9f), (PlayerPrefs.GetFloat("priceCadence0"), PlayerPrefs.GetFloat("timeCadence0")), new Near(1e-4f));
+        Assert.Equal((20f, 1.4f), (PlayerPrefs.GetFloat("priceForce0"), PlayerPrefs.GetFloat("timeForce0")), new Near(1e-4f));
+        Assert.Equal((20f, 1.45f), (PlayerPrefs.GetFloat("priceReload0"), PlayerPrefs.GetFloat("timeReload0")), new Near(1e-4f));
         Assert.Equal(1970, PlayerPrefs.GetFloat("coinsCounter"));
         Assert.Equal(("$20", "1 / 2.9s"), (Texts("Cadence")));
         Assert.Equal(("$20", "1.4"), (Texts("Force")));
@@ -190,14 +190,6 @@ public class ShopTests : Game
         Assert.Equal((1f, 1000f), (PlayerPrefs.GetFloat("timeForce1"), PlayerPrefs.GetFloat("priceForce1")));
         Assert.Equal((1.5f, 1000f), (PlayerPrefs.GetFloat("timeReload1"), PlayerPrefs.GetFloat("priceReload1")));
         Assert.Equal((3f, 1000f), (PlayerPrefs.GetFloat("timeCadence1"), PlayerPrefs.GetFloat("priceCadence1")));
-    }
-
-    static readonly System.Collections.Generic.IEqualityComparer<(float, float)> Tolerance = new Near();
-
-    class Near : System.Collections.Generic.IEqualityComparer<(float, float)>
-    {
-        public bool Equals((float, float) x, (float, float) y) => System.Math.Abs(x.Item1 - y.Item1) < 1e-4 && System.Math.Abs(x.Item2 - y.Item2) < 1e-4;
-        public int GetHashCode((float, float) obj) => 0;
     }
 
     static (string, string) Texts(string button)
