@@ -552,7 +552,7 @@ namespace UnityEngine
         }
 
         // Runs at the start of the next frame.
-        public static void Later(Action action) => later.Add(action);
+        internal static void Later(Action action) => later.Add(action);
 
         public static void Frame(float deltaTime)
         {
@@ -702,7 +702,6 @@ namespace UnityEngine
             building = true;
             GameObject copy = CopyTree(source, map);
             copy.name = source.name + "(Clone)";
-            copy.transform.SetParent(null, false);
             copy.transform.localPosition = position ?? source.transform.position;
             foreach (var pair in map.ToList())
                 if (pair.Key is Component from && !(from is Transform))
