@@ -127,8 +127,7 @@ public static class Scenes
         cadenceButton.GetComponent<Button>().onClick.AddListener(cadence.Buy);
         cadence.priceCadenceText = Label("Price", cadenceButton);
         cadence.timeCadenceText = Label("Time", cadenceButton);
-        cadence.Dollar = Obj("Dollar", cadenceButton);
-        cadence.Dollar.AddComponent<Image>();
+        cadence.Dollar = Imaged("Dollar", cadenceButton);
         cadence.Cadence = cadenceButton;
         cadence.Tuto1 = counter.Tuto;
         cadence.Tuto2 = counter.Tuto2;
@@ -144,8 +143,7 @@ public static class Scenes
         forceButton.GetComponent<Button>().onClick.AddListener(force.Buy);
         force.priceForceText = Label("Price", forceButton);
         force.timeForceText = Label("Time", forceButton);
-        force.Dollar = Obj("Dollar", forceButton);
-        force.Dollar.AddComponent<Image>();
+        force.Dollar = Imaged("Dollar", forceButton);
         force.Force = forceButton;
         force.Particules = Particles("Particules", forceButton);
         force.Titre = Label("Titre", forceButton).gameObject;
@@ -156,8 +154,7 @@ public static class Scenes
         reloadButton.GetComponent<Button>().onClick.AddListener(reload.Buy);
         reload.priceReloadText = Label("Price", reloadButton);
         reload.timeReloadText = Label("Time", reloadButton);
-        reload.Dollar = Obj("Dollar", reloadButton);
-        reload.Dollar.AddComponent<Image>();
+        reload.Dollar = Imaged("Dollar", reloadButton);
         reload.Reload = reloadButton;
         reload.Particules = Particles("Particules", reloadButton);
         reload.Titre = Label("Titre", reloadButton).gameObject;
@@ -213,18 +210,15 @@ public static class Scenes
         DailyReward daily = camera.AddComponent<DailyReward>();
         daily.Ecraseur = Sprites("Ecraseur", 14);
         daily.Reward = Animated("CrusherReward", null, false);
-        daily.EcraseurO = Obj("UnlockedCrusher", daily.Reward);
-        daily.EcraseurO.AddComponent<Image>();
+        daily.EcraseurO = Imaged("UnlockedCrusher", daily.Reward);
         CoinsRewardInternet internet = camera.AddComponent<CoinsRewardInternet>();
         internet.GetCoins = coinsReward;
         internet.GetCoinsButton = claim.gameObject;
         internet.Cadeau = gift;
         SawSelecter saws = camera.AddComponent<SawSelecter>();
         saws.Saw = Sprites("Saw", 4);
-        saws.SawG = Obj("SawG");
-        saws.SawG.AddComponent<Image>();
-        saws.SawD = Obj("SawD");
-        saws.SawD.AddComponent<Image>();
+        saws.SawG = Imaged("SawG");
+        saws.SawD = Imaged("SawD");
     }
 
     static GameObject Obj(string name, GameObject parent = null, bool active = true)
@@ -235,6 +229,13 @@ public static class Scenes
             go.transform.SetParent(parent.transform, false);
         }
         go.SetActive(active);
+        return go;
+    }
+
+    static GameObject Imaged(string name, GameObject parent = null)
+    {
+        GameObject go = Obj(name, parent);
+        go.AddComponent<Image>();
         return go;
     }
 
@@ -309,13 +310,10 @@ public static class Scenes
         manager.priceText = Label("Price", card).gameObject;
         manager.Validate = Obj("Validate", card, false);
         manager.Fleche = Obj("Fleche", card);
-        manager.Dollar = Obj("Dollar", card);
-        manager.Dollar.AddComponent<Image>();
+        manager.Dollar = Imaged("Dollar", card);
         manager.Item = card;
-        manager.Cadre = Obj("Cadre", card);
-        manager.Cadre.AddComponent<Image>();
-        manager.Icone = Obj("Icone", card);
-        manager.Icone.AddComponent<Image>();
+        manager.Cadre = Imaged("Cadre", card);
+        manager.Icone = Imaged("Icone", card);
         manager.Titre = Label("Titre", card);
         manager.Particule = Particles("Particule", card);
         manager.Tuto = tuto;
