@@ -136,9 +136,13 @@ public static class Program
         }
     }
 
-    // The texts a button shows on itself and its children.
+    // The texts a button or panel shows on itself and its active children.
     static string Texts(Transform button)
     {
+        if (!button.gameObject.activeSelf)
+        {
+            return "";
+        }
         Text text = button.GetComponent<Text>();
         string texts = text && text.text != "" ? "  " + text.text : "";
         for (int i = 0; i < button.childCount; i++)
@@ -158,10 +162,12 @@ public static class Program
         }
         foreach (string panel in Scenes.Panels)
         {
-            bool now = GameObject.Find(panel);
-            if (open.TryGetValue(panel, out bool was) && was != now)
+            GameObject shown = GameObject.Find(panel);
+            bool now = shown;
+            open.TryGetValue(panel, out bool was);
+            if (was != now)
             {
-                Console.WriteLine((now ? "opened " : "closed ") + panel);
+                Console.WriteLine(now ? "opened " + panel + Texts(shown.transform) : "closed " + panel);
             }
             open[panel] = now;
         }

@@ -422,10 +422,17 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state);
 
+        // Clip events: at a time within a state, a method sent to the object's scripts.
+        internal readonly List<(string state, float time, string method)> events = new List<(string, float, string)>();
+
         internal void Advance(float deltaTime)
         {
+            string playing = state;
+            float before = stateTime;
             stateTime += deltaTime * speed;
-            if (stateTime >= 1) Play("");
+            foreach (var e in events.Where(e => e.state == playing && e.time > before && e.time <= stateTime).ToList())
+                if (state == playing) gameObject.SendMessage(e.method);
+            if (state == playing && stateTime >= 1) Play("");
         }
     }
 
@@ -515,6 +522,10 @@ namespace UnityEngine
         }
 
         public static void RegisterScene(int buildIndex, Action builder) => scenes[buildIndex] = builder;
+
+        // An event on an animator's clip, as a scene sets it: the method is sent when the state's
+        // animator time passes the given time (0 to 1).
+        public static void ClipEvent(Animator animator, string state, float time, string method) => animator.events.Add((state, time, method));
 
         // Builds objects as a scene load does: every Awake runs once all of them exist and are wired.
         public static void Build(Action builder)

@@ -27,13 +27,28 @@ public class StartTests : Game
             Assert.True(coins[^2] > 10);
             Assert.Equal(coins[^2] - 10, coins[^1]);
             Assert.Equal("Cadence:  $20  1 / 2.9s", screen.Last(l => l.StartsWith("Cadence")));
+            // The shop's tabs, the collections and the settings, as a new player finds them.
+            first.StandardInput.Write("click TabCrusher\nclick Crusher2\nclick Saw1\nwait 1\nclick Vib\nclick Loop\nclick TabItems\nclick TabMachine\n");
+            screen.Clear();
+            while (screen.Count < 2 || !screen[^2].StartsWith("TabMachine:"))
+            {
+                screen.Add(first.StandardOutput.ReadLine());
+            }
+            Assert.DoesNotContain(screen, line => line.StartsWith("cannot click"));
+            Assert.Contains(screen, line => line.StartsWith("opened MenuCrusher"));
+            Assert.Contains("opened CrusherTuto  Reach level 10  1/10", screen);
+            Assert.Contains("Saw1:  1/3", screen);
+            Assert.Contains("closed MenuCrusher", screen);
             // The first launch saves the time server's clock once it has answered.
             Until(first, line => File.ReadAllLines(prefs).Contains("firstTime\tint\t1"));
             first.StandardInput.WriteLine("quit");
+            first.WaitForExit();
+            Assert.Contains("Vib\tint\t1", File.ReadAllLines(prefs));
+            Assert.Contains("Loop\tint\t1", File.ReadAllLines(prefs));
         }
         using (Process second = Launch(folder))
         {
-            Assert.StartsWith("coins", Until(second, line => line == "opened CoinsReward")[0]);
+            Assert.StartsWith("coins", Until(second, line => line.StartsWith("opened CoinsReward"))[0]);
             second.StandardInput.WriteLine("quit");
         }
     }
