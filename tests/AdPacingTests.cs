@@ -13,8 +13,8 @@ public class AdPacingTests : Game
     public void TheInterstitialShowsAfterTheFirstIntervalThenEveryMinute()
     {
         PlayerPrefs.SetInt("TutoCadeau", 2);
-        RuntimeManager.Init();
-        Add<AdsTimer>("Ads");
+        PlayerPrefs.SetInt("GDPR", 1);
+        LoadStage();
         Run(99, 0.5f);
         Assert.Equal(0, Interstitials);
         Run(1.5f, 0.5f);
@@ -23,7 +23,8 @@ public class AdPacingTests : Game
         Assert.Equal(1, Interstitials);
         Run(1.5f, 0.5f);
         Assert.Equal(2, Interstitials);
-        Assert.Equal(2, FB.LoggedEvents.FindAll(e => e == "ad_shown_interstitial").Count);
+        // Both timers log it when they run out: at 100 and 160 s, and the round timer at 80 and 140 s.
+        Assert.Equal(4, FB.LoggedEvents.FindAll(e => e == "ad_shown_interstitial").Count);
     }
 
     [Fact]
@@ -31,9 +32,9 @@ public class AdPacingTests : Game
     {
         PlayerPrefs.SetInt("Tuto", 1);
         PlayerPrefs.SetInt("TutoCadeau", 2);
-        RuntimeManager.Init();
-        Add<AdsTimer>("Ads");
-        var timer = Add<UnityAdsInterstitiel>("Timer", t => t.timerImage = t.gameObject.AddComponent<Image>());
+        PlayerPrefs.SetInt("GDPR", 1);
+        LoadStage();
+        var timer = Find("AdTimer").GetComponent<UnityAdsInterstitiel>();
         Run(15);
         Assert.Equal(0.5f, timer.timerImage.fillAmount, 1);
         Host.Reachability = NetworkReachability.NotReachable;
@@ -50,8 +51,8 @@ public class AdPacingTests : Game
     public void BeforeTheGiftTutorialTheTimerRunsOutWithoutAnAd()
     {
         PlayerPrefs.SetInt("Tuto", 1);
-        RuntimeManager.Init();
-        Add<AdsTimer>("Ads");
+        PlayerPrefs.SetInt("GDPR", 1);
+        LoadStage();
         Run(31, 0.5f);
         Assert.Equal(0, Interstitials);
         Assert.InRange(AdsTimer.timer, 59, 60);
@@ -60,8 +61,7 @@ public class AdPacingTests : Game
     [Fact]
     public void TheAdFlagClearsThreeSecondsAfterItIsSet()
     {
-        Add<UnityAdsScript>("Ads");
-        Run(0);
+        LoadStage();
         UnityAdsScript.pubReload = true;
         Run(2.9f);
         Assert.True(UnityAdsScript.pubReload);
@@ -72,7 +72,8 @@ public class AdPacingTests : Game
     [Fact]
     public void TheNoNetworkPanelShowsOnlyOffline()
     {
-        NoNetwork panel = Add<NoNetwork>("NoNetwork", n => n.gameObject.SetActive(false));
+        LoadStage();
+        NoNetwork panel = Find("Level").GetComponent<LevelManager>().DetectNetwork.GetComponent<NoNetwork>();
         panel.DetectNetwork();
         Assert.False(panel.gameObject.activeSelf);
         Host.Reachability = NetworkReachability.NotReachable;

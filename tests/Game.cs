@@ -93,11 +93,11 @@ public abstract class Game
         Assert.True(condition());
     }
 
-    // Scene 1 of the start, stage 0, after its first frame.
-    protected static void LoadStage()
+    // A scene of the start, by default scene 1 (stage 0), after its first frame.
+    protected static void LoadStage(int scene = 1)
     {
         Scenes.Register();
-        Host.LoadScene(1);
+        Host.LoadScene(scene);
         Run(0);
     }
 
@@ -110,26 +110,6 @@ public abstract class Game
         GameObject scratch = UnityEngine.Object.Instantiate(items[item].GetComponent<PlayerManager>().BallScratch);
         scratch.transform.GetChild(0).SendMessage("OnTriggerEnter2D", Find("coins").GetComponent<Collider2D>());
     }
-
-    protected static readonly Color Blue = new Color(0, 0, 1), Yellow = new Color(1, 1, 0), Grey = new Color(0.3f, 0.3f, 0.3f);
-
-    // A shop tab as the menu wires it: its own Image, the three menus, the other tabs and titles.
-    protected static ChangeMenu Tab(string name, GameObject tuto3 = null) => Add<ChangeMenu>(name, tab =>
-    {
-        if (!tab.GetComponent<Image>()) tab.gameObject.AddComponent<Image>();
-        tab.colorBlue = tab.colorB = Blue;
-        tab.colorYellow = Yellow;
-        tab.colorGrey = tab.colorG = Grey;
-        tab.MenuMachine = Find("MenuMachine") ?? new GameObject("MenuMachine");
-        tab.MenuItems = Find("MenuItems") ?? new GameObject("MenuItems");
-        tab.MenuCrusher = Find("MenuCrusher") ?? new GameObject("MenuCrusher");
-        tab.ButtonMachine = Find("TabMachine") ?? Obj("TabMachine", true, typeof(Image));
-        tab.ButtonItems = Find("TabItems") ?? Obj("TabItems", true, typeof(Image));
-        tab.ButtonCrusher = Find("TabCrusher") ?? Obj("TabCrusher", true, typeof(Image));
-        tab.Tuto3 = tuto3 ?? new GameObject("Tuto3");
-        tab.MT = (Find("MT") ?? Obj("MT", true, typeof(Text))).GetComponent<Text>();
-        tab.MI = (Find("MI") ?? Obj("MI", true, typeof(Text))).GetComponent<Text>();
-    });
 
     protected static GameObject Find(string name) => GameObject.Find(name);
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -89,23 +90,18 @@ public class ShopTests : Game
     public void ItemEffectsFollowTheItemsLevel()
     {
         int[] levels = { 2, 5, 12, 21 };
-        var selectors = new ItemsAnimSelector[4];
         for (int nbr = 0; nbr < 4; nbr++)
         {
             PlayerPrefs.SetInt("Items" + nbr, levels[nbr]);
-            selectors[nbr] = Add<ItemsAnimSelector>("Item" + nbr, s =>
-            {
-                s.Explosion = Obj("Explosion", false);
-                s.Nuages = Obj("Nuages", false);
-                s.Cercles = Obj("Cercles", false);
-            });
-            selectors[nbr].nbr = nbr;
         }
+        LoadStage();
+        GameObject[] items = { Controller.Ball, Controller.Carote, Controller.GSM, Controller.Tortue };
+        var debris = System.Array.ConvertAll(items, item => Object.Instantiate(item.GetComponent<PlayerManager>().BallScratch));
         Run(0);
         Run(0);
-        string Effects(ItemsAnimSelector s) => (s.Explosion && s.Explosion.activeSelf ? "E" : "") + (s.Nuages && s.Nuages.activeSelf ? "N" : "") + (s.Cercles && s.Cercles.activeSelf ? "C" : "");
-        Assert.Equal(new[] { "", "E", "EN", "ENC" }, System.Array.ConvertAll(selectors, Effects));
-        Assert.False(selectors[0].Explosion);
+        string Effects(GameObject d) => string.Concat(Enumerable.Range(0, d.transform.childCount).Select(i => d.transform.GetChild(i).gameObject)
+            .Where(effect => effect.name != "Piece" && effect.activeSelf).Select(effect => effect.name[0]));
+        Assert.Equal(new[] { "", "E", "EN", "ENC" }, System.Array.ConvertAll(debris, Effects));
     }
 
     [Fact]
@@ -125,10 +121,9 @@ public class ShopTests : Game
         Assert.Equal(("$20", "1.4"), (Texts("Force")));
         Assert.Equal(("$20", "1.45s"), (Texts("Reload")));
 
-        UpgradeNumber number = Wired<UpgradeNumber>("Number");
-        Run(0);
+        UpgradeNumber number = Find("Number").GetComponent<UpgradeNumber>();
         Assert.Equal(("$1.00K", "1"), (number.priceNumberText.text, number.timeNumberText.text));
-        number.Buy();
+        Assert.True(Click("Number"));
         Assert.Equal((2f, 1e6f, 970f), (PlayerPrefs.GetFloat("timeNumber"), PlayerPrefs.GetFloat("priceNumber"), PlayerPrefs.GetFloat("coinsCounter")));
         Assert.Equal(("$1.00M", "2"), (number.priceNumberText.text, number.timeNumberText.text));
         Assert.Empty(Host.Errors);
@@ -144,8 +139,7 @@ public class ShopTests : Game
         PlayerPrefs.SetFloat("timeNumber", 3);
         PlayerPrefs.SetFloat("coinsCounter", 1e12f);
         LoadStage();
-        UpgradeNumber number = Wired<UpgradeNumber>("Number");
-        Run(0);
+        UpgradeNumber number = Find("Number").GetComponent<UpgradeNumber>();
         Find("Cadence").GetComponent<UpgradeCadence>().Buy();
         Assert.Equal(1000, PlayerPrefs.GetFloat("priceCadence0"));
         Find("Force").GetComponent<UpgradeForce>().Buy();
@@ -183,10 +177,7 @@ public class ShopTests : Game
         Assert.Equal((1.2f, 40f), (PlayerPrefs.GetFloat("timeReload0"), PlayerPrefs.GetFloat("priceReload0")));
         Assert.Equal((2f, 30f), (PlayerPrefs.GetFloat("timeCadence0"), PlayerPrefs.GetFloat("priceCadence0")));
 
-        Wired<UpgradeForce>("Force1", u => u.stage = 1);
-        Wired<UpgradeReload>("Reload1", u => u.stage = 1);
-        Wired<UpgradeCadence>("Cadence1", u => u.stage = 1);
-        Run(0);
+        LoadStage(2);
         Assert.Equal((1f, 1000f), (PlayerPrefs.GetFloat("timeForce1"), PlayerPrefs.GetFloat("priceForce1")));
         Assert.Equal((1.5f, 1000f), (PlayerPrefs.GetFloat("timeReload1"), PlayerPrefs.GetFloat("priceReload1")));
         Assert.Equal((3f, 1000f), (PlayerPrefs.GetFloat("timeCadence1"), PlayerPrefs.GetFloat("priceCadence1")));

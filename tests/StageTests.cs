@@ -5,104 +5,99 @@ using Xunit;
 
 public class StageTests : Game
 {
-    [Fact]
-    public void AnUnboughtStageStopsUntilItIsBoughtAndItsButtonFollowsLevelAndCoins()
-    {
-        LoadStage();
-        BuyNewStage stage = null;
-        Host.Build(() =>
-        {
-            Obj("RoueG").AddComponent<RoueRotate>();
-            Obj("RoueD").AddComponent<RoueRotate>();
-            Obj("Convoyeur2").AddComponent<MoveConvoyeur>().stage = 1;
-            stage = Obj("BuyStage").AddComponent<BuyNewStage>();
-            stage.stage = 1;
-            stage.levelNeed = 5;
-            stage.price = 1000;
-            stage.Paillette = Obj("Paillette", true, typeof(ParticleSystem));
-            stage.Bouton = Obj("Bouton", true, typeof(Button));
-            stage.Text = Obj("LevelNeeded");
-        });
-        Find("Ecraseur").GetComponent<Animator>().enabled = false;
-        Run(0);
-        Assert.False(Controller.enabled);
-        Assert.False(Find("RoueG").GetComponent<RoueRotate>().enabled || Find("RoueD").GetComponent<RoueRotate>().enabled);
-        Assert.False(Find("Convoyeur2").GetComponent<MoveConvoyeur>().enabled);
-        Assert.Equal((false, true), (stage.Bouton.activeSelf, stage.Text.activeSelf));
+    static Animator Switch => Find("Stage").GetComponent<Animator>();
 
-        PlayerPrefs.SetInt("level", 5);
-        PlayerPrefs.SetFloat("coinsCounter", 500);
+    static void Key(KeyCode key)
+    {
+        Host.SetKey(key, true);
+        RunContacts(0);
+        Host.SetKey(key, false);
+    }
+
+    [Fact]
+    public void TheArrowKeysChangeStageAndTheSecondStageIsBoughtThenCrushesAndPays()
+    {
+        PlayerPrefs.SetFloat("coinsCounter", 50);
+        LoadStage();
+        Key(KeyCode.UpArrow);
+        Assert.True(Switch.GetCurrentAnimatorStateInfo(0).IsName("LoadStage"));
+        Key(KeyCode.DownArrow);
+        Assert.True(Switch.GetCurrentAnimatorStateInfo(0).IsName("LoadStage2"));
+        RunContacts(0.9f);
+        Assert.Equal(0, Find("Stage").GetComponent<SwitchStage>().stage);
+        RunContacts(0.2f);
+
+        // Stage 1, not bought: production, wheels and belt stop until the level and coins allow it.
+        Assert.Equal(1, Find("Stage").GetComponent<SwitchStage>().stage);
+        Assert.False(Controller.enabled || Find("Ecraseur").GetComponent<Animator>().enabled);
+        Assert.False(Find("RoueG").GetComponent<RoueRotate>().enabled || Find("Convoyeur2").GetComponent<MoveConvoyeur>().enabled);
+        Assert.Equal((false, true), (Find("Buy") != null, Find("LevelNeed") != null));
+        PlayerPrefs.SetInt("level", 2);
         Run(0);
-        Assert.Equal((true, false), (stage.Bouton.activeSelf, stage.Text.activeSelf));
-        Assert.False(stage.Bouton.GetComponent<Button>().interactable);
-        stage.BuyStage();
+        Assert.False(Click("Buy"));
+        Find("BuyStage").GetComponent<BuyNewStage>().BuyStage();
         Assert.Equal(0, PlayerPrefs.GetInt("stage1"));
-
-        PlayerPrefs.SetFloat("coinsCounter", 1500);
+        PlayerPrefs.SetFloat("coinsCounter", 150);
         Run(0);
-        Assert.True(stage.Bouton.GetComponent<Button>().interactable);
-        stage.BuyStage();
-        Assert.Equal((500f, 1), (PlayerPrefs.GetFloat("coinsCounter"), PlayerPrefs.GetInt("stage1")));
-        Assert.True(Controller.enabled && Find("Ecraseur").GetComponent<Animator>().enabled);
+        Assert.True(Click("Buy"));
+        Assert.Equal((50f, 1), (PlayerPrefs.GetFloat("coinsCounter"), PlayerPrefs.GetInt("stage1")));
+        Assert.Null(Find("BuyStage"));
         Assert.True(Find("RoueG").GetComponent<RoueRotate>().enabled && Find("Convoyeur2").GetComponent<MoveConvoyeur>().enabled);
-        Assert.True(stage.Paillette.GetComponent<ParticleSystem>().isPlaying);
-        Assert.False(stage.gameObject.activeSelf);
+
+        RunContacts(3.1f);
+        Assert.True(Items() > 0);
+        Tap();
+        RunContacts(1);
+        Assert.True(PlayerPrefs.GetFloat("coinsCounter") > 50);
+
+        Key(KeyCode.DownArrow);
+        Assert.False(Switch.GetCurrentAnimatorStateInfo(0).IsName("LoadStage2"));
+        Key(KeyCode.UpArrow);
+        RunContacts(1.1f);
+        Assert.Equal(0, Find("Stage").GetComponent<SwitchStage>().stage);
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
-    public void ABoughtStageHidesItsPanel()
+    public void ASwipeUpOfMoreThanThreeHundredPixelsHidesTheBannerAndChangesStage()
     {
-        PlayerPrefs.SetInt("stage1", 1);
         LoadStage();
-        var stage = Wired<BuyNewStage>("BuyStage", s => s.stage = 1);
-        Run(0);
-        Assert.False(stage.gameObject.activeSelf);
-        Assert.True(Controller.enabled);
-    }
-
-    [Fact]
-    public void ASwipeUpOnStageZeroPlaysTheChangeAndItsEventLoadsTheNextScene()
-    {
-        Scenes.Register();
-        Advertising.ShowBannerAd(BannerAdPosition.Bottom);
-        var change = Add<SwitchStage>("Switch", s =>
-        {
-            s.gameObject.AddComponent<Animator>();
-            s.nextScene = 1;
-        });
-        Animator animator = change.GetComponent<Animator>();
-        Run(0);
-        Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("LoadStage"));
+        Assert.True(Advertising.IsBannerShown);
         Host.SetTouches(new Touch { position = new Vector2(540, 400), phase = TouchPhase.Began });
         Run(0);
         Host.SetTouches(new Touch { position = new Vector2(540, 650), phase = TouchPhase.Moved });
         Run(0);
-        Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("LoadStage"));
+        Assert.True(Switch.GetCurrentAnimatorStateInfo(0).IsName("LoadStage"));
         Host.SetTouches(new Touch { position = new Vector2(540, 750), phase = TouchPhase.Moved });
         Run(0);
         Host.SetTouches();
-        Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("LoadStage2"));
+        Assert.True(Switch.GetCurrentAnimatorStateInfo(0).IsName("LoadStage2"));
         Assert.False(Advertising.IsBannerShown);
-
-        change.SendMessage("NextScene");
-        Run(0);
-        Assert.False(change);
-        Assert.NotNull(Find("Main Camera"));
+        Run(1.1f);
+        Assert.NotNull(Find("Convoyeur2"));
     }
 
     [Fact]
-    public void EachStageTakesItsOwnArrowKey()
+    public void OnTheBoughtStageTheCrusherHoldsTapsOffWhileItReloadsAndLoopStrikesAgain()
     {
-        var first = Add<SwitchStage>("Switch0", s => s.gameObject.AddComponent<Animator>());
-        var second = Add<SwitchStage>("Switch1", s => { s.gameObject.AddComponent<Animator>(); s.stage = 1; });
-        Run(0);
-        Host.SetKey(KeyCode.UpArrow, true);
-        Run(0);
-        Host.SetKey(KeyCode.UpArrow, false);
-        Assert.True(first.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("LoadStage"));
-        Assert.True(second.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("LoadStage2"));
-        Host.SetKey(KeyCode.DownArrow, true);
-        Run(0);
-        Assert.True(first.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("LoadStage2"));
+        PlayerPrefs.SetInt("stage1", 1);
+        PlayerPrefs.SetFloat("timeReload1", 2);
+        LoadStage(2);
+        Assert.Null(Find("BuyStage"));
+        Assert.True(Controller.enabled);
+        Animator crusher = Find("Ecraseur").GetComponent<Animator>();
+        EcraseurAnim timers = crusher.GetComponent<EcraseurAnim>();
+        Tap();
+        Assert.True(crusher.GetCurrentAnimatorStateInfo(0).IsName("EcraseurUI"));
+        RunContacts(1.5f);
+        Assert.True(crusher.GetCurrentAnimatorStateInfo(0).IsName("EcraseurUI2"));
+        RunContacts(1);
+        Assert.Equal((0f, true), (crusher.speed, timers.Chrono2.activeSelf));
+        Tap();
+        Assert.True(crusher.GetCurrentAnimatorStateInfo(0).IsName("EcraseurUI2"));
+        PlayerPrefs.SetInt("Loop", 1);
+        RunContacts(1.5f);
+        Assert.True(crusher.GetCurrentAnimatorStateInfo(0).IsName("EcraseurUI"));
+        Assert.Equal((1f, false), (crusher.speed, timers.Chrono2.activeSelf));
     }
 }

@@ -35,7 +35,7 @@ public class TutorialTests : Game
         Assert.Null(Find("TutoCoins2"));
         Assert.True(Find("PlayerUpgarde").GetComponent<ScrollRect>().enabled);
 
-        Tab("TabCrusher", Find("Tuto3")).GoCrusher();
+        Assert.True(Click("TabCrusher"));
         Assert.Equal(4, PlayerPrefs.GetInt("Tuto"));
         Assert.Null(Find("Tuto3"));
         Assert.Empty(Host.Errors);
