@@ -6,8 +6,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start: registers the scenes, loads scene 0 and runs frames of 1/60 s of game time, reading
-/// one command a line from stdin. After each command it prints the HUD and the panels that opened
-/// or closed. PlayerPrefs are kept in playerprefs.txt and Debug.Log goes to player.log unless the
+/// one command a line from stdin. After each command it prints the HUD and the panels that opened,
+/// with their texts, or closed. PlayerPrefs are kept in playerprefs.txt and Debug.Log goes to player.log unless the
 /// settings PLAYERPREFS_FILE and UNITY_LOG say otherwise.
 /// </summary>
 public static class Program
