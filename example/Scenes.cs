@@ -308,12 +308,10 @@ public static class Scenes
         GameObject switcher = Animated("Stage");
         SwitchStage switchStage = switcher.AddComponent<SwitchStage>();
         switchStage.stage = stage;
-        switchStage.currentScene = stage + 1;
         switchStage.nextScene = stage == 0 ? 2 : 1;
         Host.ClipEvent(switcher.GetComponent<Animator>(), "LoadStage2", 1, "NextScene");
         Obj("Egalisateur").AddComponent<RoueRotate>();
-        GameObject platforme = Obj("Platforme");
-        platforme.AddComponent<PlatformeMove>().Forme = Obj("Forme", platforme);
+        Obj("Platforme").AddComponent<PlatformeMove>();
         if (stage == 1)
         {
             GameObject panel = Obj("BuyStage");
