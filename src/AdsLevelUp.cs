@@ -44,7 +44,7 @@ public class AdsLevelUp : MonoBehaviour {
         timeLeft = PlayerPrefs.GetFloat("timeLevel");
         // Example: 125.4 seconds shows minutes "2" and seconds "05", giving "2:05".
         string minutes = ((int)timeLeft / 60 % 60).ToString();
-        string seconds = (timeLeft % 60).ToString("00");
+        string seconds = ((int)timeLeft % 60).ToString("00");
 
         // Zero or below means the boost is over and can be taken again with an ad.
         if (timeLeft <= 0)
@@ -74,6 +74,7 @@ public class AdsLevelUp : MonoBehaviour {
         if (EasyMobile.Advertising.IsRewardedAdReady(EasyMobile.RewardedAdNetwork.UnityAds, EasyMobile.AdPlacement.PlacementWithName("BonusLevel")))
         {
             EasyMobile.Advertising.ShowRewardedAd(EasyMobile.RewardedAdNetwork.UnityAds, EasyMobile.AdPlacement.PlacementWithName("BonusLevel"));
+            EasyMobile.Advertising.RewardedAdCompleted -= RewardedAdCompletedHandler;
             EasyMobile.Advertising.RewardedAdCompleted += RewardedAdCompletedHandler;
         }
         else
@@ -91,6 +92,7 @@ public class AdsLevelUp : MonoBehaviour {
      */
     void RewardedAdCompletedHandler(EasyMobile.RewardedAdNetwork network, EasyMobile.AdLocation location)
     {
+        if (location.Name != "BonusLevel") return;
         //unlock power
         UnlockPowerWithoutAds();
         EasyMobile.Advertising.RewardedAdCompleted -= RewardedAdCompletedHandler;

@@ -121,6 +121,7 @@ public class AdsSaw : MonoBehaviour {
         else if (EasyMobile.Advertising.IsRewardedAdReady(EasyMobile.RewardedAdNetwork.UnityAds, EasyMobile.AdPlacement.PlacementWithName(placementName)))
         {
             EasyMobile.Advertising.ShowRewardedAd(EasyMobile.RewardedAdNetwork.UnityAds, EasyMobile.AdPlacement.PlacementWithName(placementName));
+            EasyMobile.Advertising.RewardedAdCompleted -= RewardedAdCompletedHandler;
             EasyMobile.Advertising.RewardedAdCompleted += RewardedAdCompletedHandler;
         }
         else
@@ -138,6 +139,7 @@ public class AdsSaw : MonoBehaviour {
      */
     void RewardedAdCompletedHandler(EasyMobile.RewardedAdNetwork network, EasyMobile.AdLocation location)
     {
+        if (location.Name != placementName) return;
         // Unsubscribing first makes one completed ad count once for this subscription.
         EasyMobile.Advertising.RewardedAdCompleted -= RewardedAdCompletedHandler;
         // Reread the saved count so the increment builds on the persisted value.

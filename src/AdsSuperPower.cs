@@ -61,7 +61,7 @@ public class AdsSuperPower : MonoBehaviour {
         timeLeft = PlayerPrefs.GetFloat("timePower");
         timeBonus = PlayerPrefs.GetFloat("timeBonus");
         string minutes = ((int)timeLeft / 60 % 60).ToString();
-        string seconds = (timeLeft % 60).ToString("00");
+        string seconds = ((int)timeLeft % 60).ToString("00");
 
         if (timeLeft <= 0)
         {
@@ -115,6 +115,7 @@ public class AdsSuperPower : MonoBehaviour {
             if (EasyMobile.Advertising.IsRewardedAdReady(EasyMobile.RewardedAdNetwork.UnityAds, EasyMobile.AdPlacement.PlacementWithName("SuperPower")))
             {
                 EasyMobile.Advertising.ShowRewardedAd(EasyMobile.RewardedAdNetwork.UnityAds, EasyMobile.AdPlacement.PlacementWithName("SuperPower"));
+                EasyMobile.Advertising.RewardedAdCompleted -= RewardedAdCompletedHandler;
                 EasyMobile.Advertising.RewardedAdCompleted += RewardedAdCompletedHandler;
             }
             else
@@ -143,6 +144,7 @@ public class AdsSuperPower : MonoBehaviour {
      */
     void RewardedAdCompletedHandler(EasyMobile.RewardedAdNetwork network, EasyMobile.AdLocation location)
     {
+        if (location.Name != "SuperPower") return;
         //unlock power
         UnlockPowerWithoutAds();
         EasyMobile.Advertising.RewardedAdCompleted -= RewardedAdCompletedHandler;

@@ -30,16 +30,17 @@ public class AdsTimer : MonoBehaviour {
             if (PlayerPrefs.GetInt ("TutoCadeau") >= 2 && !UnityAdsScript.pubReload) {
                 if (Advertising.IsInterstitialAdReady (InterstitialAdNetwork.AdMob, AdPlacement.PlacementWithName ("Timer"))) {
                     Advertising.ShowInterstitialAd (InterstitialAdNetwork.AdMob, AdPlacement.PlacementWithName ("Timer"));
+                    FB.LogAppEvent ("ad_shown_interstitial");
                 }
                 else if (Advertising.IsInterstitialAdReady (InterstitialAdNetwork.UnityAds, AdPlacement.Default)) {
                     Advertising.ShowInterstitialAd (InterstitialAdNetwork.UnityAds, AdPlacement.Default);
+                    FB.LogAppEvent ("ad_shown_interstitial");
                 }
             }
             // Resets to 60 whether or not an ad was shown, so a blocked or unready ad waits a full
             // minute.
             timer = 60;
             startTimer = 60;
-            FB.LogAppEvent ("ad_shown_interstitial");
         }
     }
 }

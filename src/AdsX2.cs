@@ -43,7 +43,7 @@ public class AdsX2 : MonoBehaviour {
         timeLeft = PlayerPrefs.GetFloat("timeX2");
         // Example: 95 seconds gives "1:35".
         string minutes = ((int)timeLeft / 60 % 60).ToString();
-        string seconds = (timeLeft % 60).ToString("00");
+        string seconds = ((int)timeLeft % 60).ToString("00");
 
         if (timeLeft <= 0)
         {
@@ -74,7 +74,8 @@ public class AdsX2 : MonoBehaviour {
         if (EasyMobile.Advertising.IsRewardedAdReady(EasyMobile.RewardedAdNetwork.UnityAds, EasyMobile.AdPlacement.PlacementWithName("BonusX2")))
         {
             EasyMobile.Advertising.ShowRewardedAd(EasyMobile.RewardedAdNetwork.UnityAds, EasyMobile.AdPlacement.PlacementWithName("BonusX2"));
-            // The handler is attached once per ad shown and removes itself after granting.
+            // The handler is attached once, whatever the taps, and removes itself after granting.
+            EasyMobile.Advertising.RewardedAdCompleted -= RewardedAdCompletedHandler;
             EasyMobile.Advertising.RewardedAdCompleted += RewardedAdCompletedHandler;
         }
         else
@@ -92,6 +93,7 @@ public class AdsX2 : MonoBehaviour {
      */
     void RewardedAdCompletedHandler(EasyMobile.RewardedAdNetwork network, EasyMobile.AdLocation location)
     {
+        if (location.Name != "BonusX2") return;
         //unlock power
         UnlockPowerWithoutAds();
         EasyMobile.Advertising.RewardedAdCompleted -= RewardedAdCompletedHandler;

@@ -152,7 +152,7 @@ public class CoinsCounter : MonoBehaviour
         {
             uiText.text = "$" + (coinsCounter / 1000).ToString("F") + "K";
         }
-        else if (coinsCounter < 1000)
+        else if (coinsCounter <= 1000)
         {
             uiText.text = "$" + coinsCounter.ToString("f0");
         }

@@ -24,6 +24,7 @@ public class CoinsReward : MonoBehaviour
     private float Total;
 
     private float coinsReward;
+    private bool paused;
 
     public GameObject GetCoins;
     public GameObject GetCoinsButton;
@@ -41,6 +42,7 @@ public class CoinsReward : MonoBehaviour
     {
         if (pause)
         {
+            paused = true;
             currentTimeHours = DateTime.UtcNow.Hour;
             currentTimeMinuts = DateTime.UtcNow.Minute;
             currentTimeSecond = DateTime.UtcNow.Second;
@@ -57,7 +59,8 @@ public class CoinsReward : MonoBehaviour
             // be computed.
             PlayerPrefs.SetInt("firstTime", 1);
         }
-        else
+        // The engine also sends false once at launch, with no pause before it; Start pays that.
+        else if (paused)
         {
             endTimeHours = DateTime.UtcNow.Hour;
             endTimeMinuts = DateTime.UtcNow.Minute;
@@ -113,9 +116,12 @@ public class CoinsReward : MonoBehaviour
         float timeCadenceValue = PlayerPrefs.GetFloat("timeCadence" + 0.ToString());
         float valueItems = PlayerPrefs.GetFloat("valueItems" + Item.ToString());
 
-        // When the hour wrapped past midnight, 24 is added; for example 23:50:00 to 00:10:00 gives
-        // (1 * 3600) + (-40 * 60) = 1200 seconds.
-        if (endTimeHours >= currentTimeHours)
+        currentTimeTotal = currentTimeHours * 3600 + currentTimeMinuts * 60 + currentTimeSecond;
+        endTimeTotal = endTimeHours * 3600 + endTimeMinuts * 60 + endTimeSecond;
+
+        // When the time of day wrapped past midnight, 24 hours are added; for example 23:50:00 to
+        // 00:10:00 gives (1 * 3600) + (-40 * 60) = 1200 seconds.
+        if (endTimeTotal >= currentTimeTotal)
         {
             TotalTimeHours = endTimeHours - currentTimeHours;
             TotalTimeMinuts = endTimeMinuts - currentTimeMinuts;
@@ -128,7 +134,7 @@ public class CoinsReward : MonoBehaviour
             PlayerPrefs.SetFloat("Total", Total);
             Debug.Log(Total);
         }
-        else if (endTimeHours < currentTimeHours)
+        else if (endTimeTotal < currentTimeTotal)
         {
             TotalTimeHours = 24 - currentTimeHours + endTimeHours;
             TotalTimeMinuts = endTimeMinuts - currentTimeMinuts;

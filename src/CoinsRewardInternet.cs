@@ -36,6 +36,7 @@ public class CoinsRewardInternet : MonoBehaviour
     private float Total;
 
     private float coinsReward;
+    private bool paused;
 
     public GameObject GetCoins;
     public GameObject GetCoinsButton;
@@ -59,10 +60,12 @@ public class CoinsRewardInternet : MonoBehaviour
 
         if (pause)
         {
+            paused = true;
         }
 
 
-        else
+        // The engine also sends false once at launch, with no pause before it; Start asks then.
+        else if (paused)
         {
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
@@ -138,9 +141,14 @@ public class CoinsRewardInternet : MonoBehaviour
             float timeCadenceValue = PlayerPrefs.GetFloat("timeCadence" + stage);
             float valueItems = PlayerPrefs.GetFloat("valueItems" + Item.ToString());
 
-            if (endTimeHours >= currentTimeHours)
+            // Whole days between the saved dates; a start saved without its date counts none.
+            float days = PlayerPrefs.GetFloat("endTimeDays") - PlayerPrefs.GetFloat("currentTimeDays", PlayerPrefs.GetFloat("endTimeDays"));
+            currentTimeTotal = currentTimeHours * 3600 + currentTimeMinuts * 60 + currentTimeSecond;
+            endTimeTotal = endTimeHours * 3600 + endTimeMinuts * 60 + endTimeSecond;
+
+            if (endTimeTotal >= currentTimeTotal)
             {
-                TotalTimeHours = endTimeHours - currentTimeHours;
+                TotalTimeHours = endTimeHours - currentTimeHours + 24 * days;
                 TotalTimeMinuts = endTimeMinuts - currentTimeMinuts;
                 TotalTimeSecond = endTimeSecond - currentTimeSecond;
 
@@ -149,9 +157,10 @@ public class CoinsRewardInternet : MonoBehaviour
                 PlayerPrefs.SetFloat("Total", Total);
                 Debug.Log(Total);
             }
-            else if (endTimeHours < currentTimeHours)
+            else if (endTimeTotal < currentTimeTotal)
             {
-                TotalTimeHours = 24 - currentTimeHours + endTimeHours;
+                // A time of day below the start's has passed midnight at least once.
+                TotalTimeHours = 24 * Math.Max(days, 1) - currentTimeHours + endTimeHours;
                 TotalTimeMinuts = endTimeMinuts - currentTimeMinuts;
                 TotalTimeSecond = endTimeSecond - currentTimeSecond;
 
@@ -236,6 +245,8 @@ public class CoinsRewardInternet : MonoBehaviour
             PlayerPrefs.SetFloat("currentTimeHours", currentTimeHours);
             PlayerPrefs.SetFloat("currentTimeMinuts", currentTimeMinuts);
             PlayerPrefs.SetFloat("currentTimeSecond", currentTimeSecond);
+            // The date as a day count (month, day, year), so absences of days are measured too.
+            PlayerPrefs.SetFloat("currentTimeDays", new DateTime(int.Parse(day[2]), int.Parse(day[0]), int.Parse(day[1])).Ticks / TimeSpan.TicksPerDay);
 
             // This write lets the next launch take the CalculTime path.
             PlayerPrefs.SetInt("firstTime", 1);
@@ -312,6 +323,7 @@ public class CoinsRewardInternet : MonoBehaviour
                 PlayerPrefs.SetFloat("endTimeHours", endTimeHours);
                 PlayerPrefs.SetFloat("endTimeMinuts", endTimeMinuts);
                 PlayerPrefs.SetFloat("endTimeSecond", endTimeSecond);
+                PlayerPrefs.SetFloat("endTimeDays", new DateTime(int.Parse(day[2]), int.Parse(day[0]), int.Parse(day[1])).Ticks / TimeSpan.TicksPerDay);
                 Debug.Log(endTimeHours);
                 Debug.Log(endTimeMinuts);
                 Debug.Log(endTimeSecond);

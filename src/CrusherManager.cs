@@ -194,6 +194,7 @@ public class CrusherManager : MonoBehaviour
                     Advertising.ShowRewardedAd(RewardedAdNetwork.UnityAds, AdPlacement.PlacementWithName("Crusher13"));
 
                     // Listens for the ad finish event
+                    Advertising.RewardedAdCompleted -= RewardedAdCompletedHandler;
                     Advertising.RewardedAdCompleted += RewardedAdCompletedHandler;
                 }
 
@@ -213,6 +214,7 @@ public class CrusherManager : MonoBehaviour
 
     private void RewardedAdCompletedHandler(RewardedAdNetwork network, AdLocation location)
     {
+        if (location.Name != "Crusher13") return;
         Advertising.RewardedAdCompleted -= RewardedAdCompletedHandler;
 
         int videoVue = PlayerPrefs.GetInt("videoVue");
@@ -243,7 +245,8 @@ public class CrusherManager : MonoBehaviour
         else
         {
             // If the page app opens, the game is paused, OnApplicationPause sets leftApp, and the
-            // browser fallback is skipped.
+            // browser fallback is skipped. A pause before this tap does not count.
+            leftApp = false;
             Application.OpenURL("fb://profile/100000000000000");
 
             yield return new WaitForSeconds(1.0f);

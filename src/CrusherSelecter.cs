@@ -26,15 +26,14 @@ public class CrusherSelecter : MonoBehaviour
     // Start is called before the first frame update
     public void Start()
     {
-        // Only stage 0 reads "Select"; on any other stage select stays at its default 0, so the
-        // crushers show sprite pair 0 regardless of the player's choice.
+        // A missing key reads as 0, so a new player gets colour and crusher 0. Every stage shows
+        // the chosen crusher; only stage 0 colours the background.
+        select = PlayerPrefs.GetInt("Select");
         if (stage == 0)
         {
             // The scene needs at least seven objects tagged "Fond", or the indexing below throws;
             // any beyond the seventh keep their colour.
             GameObject[] Fonds = GameObject.FindGameObjectsWithTag("Fond");
-            // A missing key reads as 0, so a new player gets colour and crusher 0.
-            select = PlayerPrefs.GetInt("Select");
             // FindGameObjectsWithTag gives no fixed order, but every entry gets the same colour,
             // so the order does not matter.
             Fonds[0].GetComponent<Image>().color = FondColor[select];

@@ -30,20 +30,19 @@ public class EcraseurAnim : MonoBehaviour
         timeSpeed = PlayerPrefs.GetFloat("timeSpeed" + stage);
 
         // A missing or zero speed would freeze the Animator, so the defaults are seeded here.
-        // Stage 0 falls back to the unsuffixed "timeSpeed" key, stage 1 to 1.
+        // Stage 0 falls back to the unsuffixed "timeSpeed" key, any stage still without one to 1.
         if(timeSpeed <= 0)
         {
-            // Both seeds run for whichever stage has no speed, so timeSpeed may end as 1 even for
-            // stage 0; stages above 1 with no saved speed keep 0.
+            // Stage 0's key takes the unsuffixed one whichever stage runs first.
             if(PlayerPrefs.GetFloat("timeSpeed" + 0) <= 0)
             {
                 timeSpeed = PlayerPrefs.GetFloat("timeSpeed");
                 PlayerPrefs.SetFloat("timeSpeed" + 0, PlayerPrefs.GetFloat("timeSpeed"));
             }
-            if(PlayerPrefs.GetFloat("timeSpeed" + 1) <= 0)
+            if(PlayerPrefs.GetFloat("timeSpeed" + stage) <= 0)
             {
                 timeSpeed = 1;
-                PlayerPrefs.SetFloat("timeSpeed" + 1, timeSpeed);
+                PlayerPrefs.SetFloat("timeSpeed" + stage, timeSpeed);
             }
         }
 

@@ -323,7 +323,7 @@ public class GameController : MonoBehaviour
             PlayerPrefs.SetFloat("rateTime", rateTime);
             Debug.Log(rateTime);
             // The 1000 s check comes first, or the 180 s branch would keep matching. Between 180
-            // and 1000 s the rating request repeats every frame.
+            // and 1000 s the rating is asked once, while "GDPR" is still below 3.
             if (rateTime >= 1000f)
             {
                 StoreReview.RequestRating();
@@ -331,7 +331,7 @@ public class GameController : MonoBehaviour
                 rateTime = 0f;
                 
             }
-            else if (rateTime >= 180f)
+            else if (rateTime >= 180f && PlayerPrefs.GetInt("GDPR") < 3)
             {
                 StoreReview.RequestRating();
                 PlayerPrefs.SetInt("GDPR", 3);

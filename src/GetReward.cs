@@ -173,9 +173,8 @@ public class GetReward : MonoBehaviour
     }
 
     /// <summary>
-    /// The completion handler is added only when an ad is shown, and removes itself on completion.
-    /// Shows made without a completion add another subscription, so a later completion then pays
-    /// once per subscription.
+    /// The completion handler is added only when an ad is shown, at most once, and removes itself
+    /// when the "ClaimX3" ad completes; other ads leave it waiting.
     /// </summary>
     void ShowAd()
     {
@@ -183,6 +182,7 @@ public class GetReward : MonoBehaviour
         {
             EasyMobile.Advertising.ShowRewardedAd(RewardedAdNetwork.UnityAds, AdPlacement.PlacementWithName("ClaimX3"));
 
+            Advertising.RewardedAdCompleted -= RewardedAdCompletedHandler;
             Advertising.RewardedAdCompleted += RewardedAdCompletedHandler;
             
         }
@@ -194,6 +194,7 @@ public class GetReward : MonoBehaviour
 
     void RewardedAdCompletedHandler(RewardedAdNetwork network, AdLocation location)
     {
+        if (location.Name != "ClaimX3") return;
         // Be sure to unsubcribe when no longer needed to avoid being bothered by irrelevant events that you don't want to handle.
             Advertising.RewardedAdCompleted -= RewardedAdCompletedHandler;
         Debug.Log("Rewarded ad has completed. The user should be rewarded now.");

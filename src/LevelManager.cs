@@ -56,10 +56,10 @@ public class LevelManager : MonoBehaviour
 
         itemsCrush = PlayerPrefs.GetInt("itemsCrush");
 
-        // A stored level of 0 means no save yet; only PlayerPrefs is fixed here, so the field
-        // keeps 0 until Claim reloads it.
+        // A stored level of 0 means no save yet, so the game starts at level 1.
         if (level == 0)
         {
+            level = 1;
             PlayerPrefs.SetInt("level", 1);
         }
 
@@ -248,8 +248,9 @@ public class LevelManager : MonoBehaviour
         if (Advertising.IsRewardedAdReady(RewardedAdNetwork.UnityAds, AdPlacement.PlacementWithName("LevelX3")))
         {
             Advertising.ShowRewardedAd(RewardedAdNetwork.UnityAds,AdPlacement.PlacementWithName("LevelX3"));
-            // Subscribed after ShowRewardedAd; the handler removes itself first so a later
+            // Subscribed after ShowRewardedAd, once; the handler removes itself first so a later
             // completion does not pay this bonus twice.
+            Advertising.RewardedAdCompleted -= RewardedAdCompletedHandler;
             Advertising.RewardedAdCompleted += RewardedAdCompletedHandler;
 
         }
@@ -261,8 +262,8 @@ public class LevelManager : MonoBehaviour
 
     }
     /// <summary>
-    /// Offline players get the bonus straight away with no ad; online, an interstitial plays first
-    /// and the handler pays out on close.
+    /// Offline players, and online ones with no interstitial ready, get the bonus straight away;
+    /// otherwise an interstitial plays first and the handler pays out on close.
     /// </summary>
     public void ClaimX1()
     {
@@ -295,9 +296,16 @@ public class LevelManager : MonoBehaviour
                 {
                     Advertising.ShowInterstitialAd(InterstitialAdNetwork.UnityAds, AdPlacement.Default);
                 }
+                // With neither network ready, the bonus is paid at once, as offline.
+                else
+                {
+                    PlayerPrefs.SetFloat("coinsCounter", PlayerPrefs.GetFloat("coinsCounter", 0) + bonusValue);
+                    Claim();
+                    return;
+                }
                 UnityAdsScript.pubReload = true;
-                // Subscribed even when neither network had an ad ready, in which case the payout
-                // waits for a later interstitial to complete.
+                // Subscribed once, whatever the taps, for the interstitial just shown.
+                Advertising.InterstitialAdCompleted -= InterstitialAdCompletedHandler;
                 Advertising.InterstitialAdCompleted += InterstitialAdCompletedHandler;
             }
         }
@@ -328,6 +336,7 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     void RewardedAdCompletedHandler(RewardedAdNetwork network, AdLocation location)
     {
+        if (location.Name != "LevelX3") return;
         Advertising.RewardedAdCompleted -= RewardedAdCompletedHandler;
         float coinsCounter = PlayerPrefs.GetFloat("coinsCounter", 0);
         coinsCounter += (bonusValue * 3);
@@ -602,6 +611,7 @@ public class LevelManager : MonoBehaviour
         {
             Advertising.ShowRewardedAd(RewardedAdNetwork.UnityAds, AdPlacement.PlacementWithName("CadeauX3"));
 
+            Advertising.RewardedAdCompleted -= RewardedAdCompletedHandlerCadeau;
             Advertising.RewardedAdCompleted += RewardedAdCompletedHandlerCadeau;
         }
 
@@ -613,6 +623,7 @@ public class LevelManager : MonoBehaviour
 
     void RewardedAdCompletedHandlerCadeau(RewardedAdNetwork network, AdLocation location)
     {
+        if (location.Name != "CadeauX3") return;
         Advertising.RewardedAdCompleted -= RewardedAdCompletedHandlerCadeau;
 
         float coinsCounter = PlayerPrefs.GetFloat("coinsCounter", 0);
@@ -656,7 +667,14 @@ public class LevelManager : MonoBehaviour
                 {
                     Advertising.ShowInterstitialAd(InterstitialAdNetwork.UnityAds, AdPlacement.Default);
                 }
+                else
+                {
+                    PlayerPrefs.SetFloat("coinsCounter", PlayerPrefs.GetFloat("coinsCounter", 0) + bonusCadeau);
+                    ClaimCadeau();
+                    return;
+                }
                 UnityAdsScript.pubReload = true;
+                Advertising.InterstitialAdCompleted -= InterstitialAdCompletedHandlerCadeau;
                 Advertising.InterstitialAdCompleted += InterstitialAdCompletedHandlerCadeau;
             }
         }

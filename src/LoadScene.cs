@@ -127,6 +127,8 @@ public class LoadScene : MonoBehaviour {
 
                 //Terms
             case 2:
+                // Scene 0 brings its own loader, so this kept one goes.
+                Destroy(gameObject);
                 SceneManager.LoadScene(0);
                 Application.OpenURL("https://www.gamestudio.example/terms-of-use");
 

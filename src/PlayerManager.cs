@@ -101,11 +101,11 @@ public class PlayerManager : MonoBehaviour
         }
 
         // Reaching "coins" pays out. The value is re-read here so upgrades bought after Start are
-        // used. The floating text is parented with worldPositionStays false so it takes the UI
+        // used; with none saved, the value from Start stays. The floating text is parented with worldPositionStays false so it takes the UI
         // container's layout.
         if (collision.gameObject.tag=="coins")
         {
-        value = PlayerPrefs.GetFloat("valueItems"+nbr);
+        value = PlayerPrefs.GetFloat("valueItems"+nbr, value);
 
         GameObject TValue =  Instantiate(textO, new Vector3(0f,0f,0f), Quaternion.identity);
         TValue.transform.SetParent(GameObject.Find("CoinsAnim").transform,false);

@@ -172,8 +172,8 @@ public class UpgradeCadence : MonoBehaviour
         float cc= PlayerPrefs.GetFloat("coinsCounter");
           priceCadence=PlayerPrefs.GetFloat("priceCadence"+stage);
 
-        // The 0.19 floor keeps the button disabled at max level, along with a lack of coins.
-        if (cc>=priceCadence && timeCadence >= 0.19f){
+        // Above 0.2, the MAX range of Start and Buy, and with enough coins the button is enabled.
+        if (cc>=priceCadence && timeCadence > 0.2f){
 
         GetComponent<Button>().interactable = true;
         GetComponent<Image>().color =Yellow;

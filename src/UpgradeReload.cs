@@ -29,8 +29,8 @@ public class UpgradeReload : MonoBehaviour {
         a = 1e+18f;
 
         // Moves unsuffixed reload keys into stage 0 the first time, matching the hit-strength
-        // button, so earlier saves carry over.
-        if (PlayerPrefs.GetFloat("timeReload" + 0.ToString()) <= 0)
+        // button, so earlier saves carry over; a stage 0 time bought down to 0 stays.
+        if (PlayerPrefs.GetFloat("timeReload" + 0.ToString(), -1) < 0)
         {
             PlayerPrefs.SetFloat("priceReload" + 0.ToString(), PlayerPrefs.GetFloat("priceReload"));
             PlayerPrefs.SetFloat("timeReload" + 0.ToString(), PlayerPrefs.GetFloat("timeReload"));

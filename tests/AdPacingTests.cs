@@ -88,8 +88,8 @@ public class AdPacingTests : Game
         PlayerPrefs.SetFloat("rateTime", 179);
         Run(0.9f);
         Assert.Equal((0, 0), (StoreReview.RequestCount, PlayerPrefs.GetInt("GDPR")));
-        Run(0.2f);
-        Assert.True(StoreReview.RequestCount > 0);
+        Run(5);
+        Assert.Equal(1, StoreReview.RequestCount);
         Assert.Equal(3, PlayerPrefs.GetInt("GDPR"));
         PlayerPrefs.SetFloat("rateTime", 999.9f);
         Run(0.2f);

@@ -18,7 +18,8 @@ public class BoostTests : Game
         Run(0);
         Assert.True(AdsX2.doubleMoney && AdsLevelUp.levelUp);
         Assert.True(UnityAdsScript.pubReload);
-        Run(61);
+        // 59.6 and 119.6 seconds left: whole seconds, never ":60".
+        Run(60.4f);
         Assert.Equal(("0:59", "1:59"), (Label("AdsX2"), Label("AdsLevelUp")));
         Assert.False(Find("AdsX2").GetComponent<Button>().interactable);
         Run(60);

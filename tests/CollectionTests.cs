@@ -50,6 +50,10 @@ public class CollectionTests : Game
             Assert.Equal((goal, progress), (TextOf("TextTuto"), TextOf("Day")));
         }
         Assert.Equal(3, PlayerPrefs.GetInt("Select"));
+        // Stage 1 shows the chosen crusher too.
+        LoadStage(2);
+        selecter = Camera.main.GetComponent<CrusherSelecter>();
+        Assert.Same(selecter.EcraseurIG[3], selecter.EcraseurG.GetComponent<Image>().sprite);
     }
 
     [Fact]
@@ -107,6 +111,8 @@ public class CollectionTests : Game
         for (int ads = 1; ads < 3; ads++)
         {
             Assert.True(Click("Saw1"));
+            // A second tap before the ad ends counts nothing more.
+            Click("Saw1");
             Run(0);
             Assert.Equal((ads + "/3", 0), (saw.uiText.text, PlayerPrefs.GetInt("SawAchete1")));
         }

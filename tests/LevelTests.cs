@@ -1,15 +1,12 @@
+using EasyMobile;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class LevelTests : Game
 {
-    public LevelTests()
-    {
-        // Consent given, so the ad runtime starts with the stage.
-        PlayerPrefs.SetInt("GDPR", 1);
-        LoadStage();
-    }
+    // No consent asked yet, so no ad is ready until a test starts the ad runtime.
+    public LevelTests() => LoadStage();
 
     static float Coins => PlayerPrefs.GetFloat("coinsCounter");
 
@@ -29,9 +26,12 @@ public class LevelTests : Game
         Assert.Equal("Lvl 2", TextOf("LevelText"));
 
         Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        RuntimeManager.Init();
         PlayerPrefs.SetInt("itemsCrush", 100);
         Run(0);
         Assert.True(Click("LevelUp"));
+        Assert.True(Click("ClaimX3"));
+        // A second tap before the ad ends pays nothing more.
         Assert.True(Click("ClaimX3"));
         Assert.Equal(300, Coins);
         Run(0);
@@ -77,12 +77,19 @@ public class LevelTests : Game
         Run(0);
         Assert.Equal(0, Coins);
         PlayerPrefs.SetInt("TutoCadeau", 2);
+        // With no interstitial ready the bonus is paid at once.
+        Assert.True(Click("ClaimX1"));
+        Assert.Equal((300f, 2), (Coins, PlayerPrefs.GetInt("level")));
+        RuntimeManager.Init();
+        PlayerPrefs.SetInt("itemsCrush", 100);
+        Run(0);
+        Click("LevelUp");
         Click("ClaimX1");
-        Assert.Equal(0, Coins);
+        Click("ClaimX1");
+        Assert.Equal(300, Coins);
         Assert.True(UnityAdsScript.pubReload);
         Run(0);
-        Assert.Equal(300, Coins);
-        Assert.Equal(2, PlayerPrefs.GetInt("level"));
+        Assert.Equal((600f, 3), (Coins, PlayerPrefs.GetInt("level")));
     }
 
     [Fact]
@@ -106,6 +113,7 @@ public class LevelTests : Game
         Assert.Equal(150, Coins);
         Assert.Null(Find("BonusCadeau"));
         Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        RuntimeManager.Init();
         Assert.True(Click("Cadeau"));
         Assert.True(Click("ClaimCadeauX3"));
         Run(0);

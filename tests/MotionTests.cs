@@ -68,6 +68,10 @@ public class MotionTests : Game
         LoadStage(2);
         Assert.Equal((1.5f, 1f), (PlayerPrefs.GetFloat("timeSpeed0"), PlayerPrefs.GetFloat("timeSpeed1")));
         Assert.Equal(1, Find("Ecraseur").GetComponent<Animator>().speed);
+        // A further stage with no speed is seeded under its own key.
+        EcraseurAnim third = Add<EcraseurAnim>("Ecraseur2", c => { c.stage = 2; c.gameObject.AddComponent<Animator>(); });
+        Run(0);
+        Assert.Equal((1f, 1f), (third.GetComponent<Animator>().speed, PlayerPrefs.GetFloat("timeSpeed2")));
     }
 
     [Fact]

@@ -18,6 +18,7 @@ public class OfflineTests : Game
         float saved = PlayerPrefs.GetFloat("currentTimeHours") * 3600 + PlayerPrefs.GetFloat("currentTimeMinuts") * 60 + PlayerPrefs.GetFloat("currentTimeSecond");
         Assert.InRange((now.TimeOfDay.TotalSeconds - saved + 86400) % 86400, 0, 3);
         Assert.Equal(now.Day, PlayerPrefs.GetFloat("currentDay"));
+        Assert.Equal(now.Date.Ticks / TimeSpan.TicksPerDay, PlayerPrefs.GetFloat("currentTimeDays"));
         Assert.Equal(1, PlayerPrefs.GetInt("startDaily"));
     }
 
@@ -45,6 +46,23 @@ public class OfflineTests : Game
         Assert.True(Find("CoinsReward").activeSelf);
         Assert.Equal(DateTime.UtcNow.Hour, PlayerPrefs.GetFloat("endTimeHours"));
         Assert.Equal(0, PlayerPrefs.GetInt("DailyReward"));
+    }
+
+    [Fact]
+    public void DaysAwayCountFromTheSavedDate()
+    {
+        PlayerPrefs.SetInt("firstTime", 1);
+        PlayerPrefs.SetFloat("currentDay", DateTime.UtcNow.Day);
+        // Two days ago, five seconds later in the day than now.
+        TimeSpan away = TimeSpan.FromDays(2) - TimeSpan.FromSeconds(5);
+        SaveTimeAgo(away);
+        PlayerPrefs.SetFloat("currentTimeDays", (DateTime.UtcNow - away).Ticks / TimeSpan.TicksPerDay);
+        using (TimeServerRunning())
+        {
+            LoadStage();
+            RunUntil(() => PlayerPrefs.GetFloat("coinsReward") > 0);
+        }
+        Assert.InRange(PlayerPrefs.GetFloat("Total"), away.TotalSeconds - 1, away.TotalSeconds + 3);
     }
 
     [Fact]
@@ -119,6 +137,9 @@ public class OfflineTests : Game
             r.GetCoins = Obj("GetCoins", false, typeof(Animator));
             r.GetCoinsButton = Wired<GetReward>("CLAIM").gameObject;
         });
+        // The resume the engine sends at launch, before any pause, pays nothing.
+        Host.Pause(false);
+        Assert.False(reward.GetCoins.activeSelf);
         Host.Pause(true);
         Assert.Equal(1, PlayerPrefs.GetInt("firstTime"));
         Assert.Equal(DateTime.UtcNow.Minute, PlayerPrefs.GetFloat("currentTimeMinuts"), 0);
@@ -129,6 +150,10 @@ public class OfflineTests : Game
         Assert.Equal(PlayerPrefs.GetFloat("Total"), PlayerPrefs.GetFloat("coinsReward"));
         Assert.True(reward.GetCoins.activeSelf);
         Assert.StartsWith("$82.", reward.GetCoinsButton.GetComponent<GetReward>().uiText.text);
+        // Saved two seconds ahead, mostly in the same hour: a day less two seconds away.
+        SaveTimeAgo(TimeSpan.FromSeconds(-2));
+        Host.Pause(false);
+        Assert.InRange(PlayerPrefs.GetFloat("Total"), 86396, 86399);
     }
 
     [Fact]
@@ -147,6 +172,7 @@ public class OfflineTests : Game
             PlayerPrefs.SetFloat("valueItems8", 30);
             PlayerPrefs.SetFloat("valueItems12", 3000);
             PlayerPrefs.SetFloat("coinsReward", 0);
+            Host.Pause(true);
             Host.Pause(false);
             RunUntil(() => PlayerPrefs.GetFloat("coinsReward") > 0);
         }
@@ -158,7 +184,11 @@ public class OfflineTests : Game
     {
         LoadStage();
         Assert.Equal(1, Requests);
+        // The resume the engine sends at launch, with no pause before it, asks nothing.
+        Host.Pause(false);
+        Assert.Equal(1, Requests);
         UnityAdsScript.pubReload = true;
+        Host.Pause(true);
         Host.Pause(false);
         Assert.Equal(1, Requests);
         Run(3.1f);
