@@ -101,8 +101,8 @@ public class PlayerManager : MonoBehaviour
         }
 
         // Reaching "coins" pays out. The value is re-read here so upgrades bought after Start are
-        // used; with none saved, the value from Start stays. The floating text is parented with worldPositionStays false so it takes the UI
-        // container's layout.
+        // used; with none saved, the value from Start stays. The floating text is parented with
+        // worldPositionStays false so it takes the UI container's layout.
         if (collision.gameObject.tag=="coins")
         {
         value = PlayerPrefs.GetFloat("valueItems"+nbr, value);
