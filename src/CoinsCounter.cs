@@ -19,13 +19,13 @@ public class CoinsCounter : MonoBehaviour
     public GameObject Scroll2;
     public GameObject Unclick;
 
-    float a;
+    float bbUnit;
     // Use this for initialization
     void Start ()
     {
         // One unit of the "bb" tier is 1e18, so every tier from "bb" upward is a power of a
-        // thousand times a; for example 2.5e21 coins shows as "$2.50cc".
-        a = 1000000000000000000; // Superieur à Trillion
+        // thousand times bbUnit; for example 2.5e21 coins shows as "$2.50cc".
+        bbUnit = 1000000000000000000; // Superieur à Trillion
         if (PlayerPrefs.GetInt("Tuto") == 0)
         {
             // Before the tutorial starts, item slot 0 is worth 2, so the first coins can be earned
@@ -44,53 +44,53 @@ public class CoinsCounter : MonoBehaviour
 
         // Branches run from the largest threshold down, so the first match picks the unit; each
         // group of three branches shares one divisor and suffix.
-        if (coinsCounter > 100000000000 * a)
+        if (coinsCounter > 100000000000 * bbUnit)
         {
-            uiText.text = "$" + (coinsCounter / (1000000000 * a)).ToString("F") + "ee";
+            uiText.text = "$" + (coinsCounter / (1000000000 * bbUnit)).ToString("F") + "ee";
         }
-        else if (coinsCounter > 10000000000 * a)
+        else if (coinsCounter > 10000000000 * bbUnit)
         {
-            uiText.text = "$" + (coinsCounter / (1000000000 * a)).ToString("F") + "ee";
+            uiText.text = "$" + (coinsCounter / (1000000000 * bbUnit)).ToString("F") + "ee";
         }
-        else if (coinsCounter > 1000000000 * a)
+        else if (coinsCounter > 1000000000 * bbUnit)
         {
-            uiText.text = "$" + (coinsCounter / (1000000000 * a)).ToString("F") + "ee";
+            uiText.text = "$" + (coinsCounter / (1000000000 * bbUnit)).ToString("F") + "ee";
         }
-        else if (coinsCounter > 100000000 * a)
+        else if (coinsCounter > 100000000 * bbUnit)
         {
-            uiText.text = "$" + (coinsCounter / (1000000 * a)).ToString("F") + "dd";
+            uiText.text = "$" + (coinsCounter / (1000000 * bbUnit)).ToString("F") + "dd";
         }
-        else if (coinsCounter > 10000000 * a)
+        else if (coinsCounter > 10000000 * bbUnit)
         {
-            uiText.text = "$" + (coinsCounter / (1000000 * a)).ToString("F") + "dd";
+            uiText.text = "$" + (coinsCounter / (1000000 * bbUnit)).ToString("F") + "dd";
         }
-        else if (coinsCounter > 1000000 * a)
+        else if (coinsCounter > 1000000 * bbUnit)
         {
-            uiText.text = "$" + (coinsCounter / (1000000 * a)).ToString("F") + "dd";
+            uiText.text = "$" + (coinsCounter / (1000000 * bbUnit)).ToString("F") + "dd";
         }
-        else if (coinsCounter > 100000 * a)
+        else if (coinsCounter > 100000 * bbUnit)
         {
-            uiText.text = "$" + (coinsCounter / (1000 * a)).ToString("F") + "cc";
+            uiText.text = "$" + (coinsCounter / (1000 * bbUnit)).ToString("F") + "cc";
         }
-        else if (coinsCounter > 10000 * a)
+        else if (coinsCounter > 10000 * bbUnit)
         {
-            uiText.text = "$" + (coinsCounter / (1000 * a)).ToString("F") + "cc";
+            uiText.text = "$" + (coinsCounter / (1000 * bbUnit)).ToString("F") + "cc";
         }
-        else if (coinsCounter > 1000 * a)
+        else if (coinsCounter > 1000 * bbUnit)
         {
-            uiText.text = "$" + (coinsCounter / (1000 * a)).ToString("F") + "cc";
+            uiText.text = "$" + (coinsCounter / (1000 * bbUnit)).ToString("F") + "cc";
         }
-        else if (coinsCounter > 100 * a)
+        else if (coinsCounter > 100 * bbUnit)
         {
-            uiText.text = "$" + (coinsCounter / (1 * a)).ToString("F") + "bb";
+            uiText.text = "$" + (coinsCounter / (1 * bbUnit)).ToString("F") + "bb";
         }
-        else if (coinsCounter > 10 * a)
+        else if (coinsCounter > 10 * bbUnit)
         {
-            uiText.text = "$" + (coinsCounter / (1 * a)).ToString("F") + "bb";
+            uiText.text = "$" + (coinsCounter / (1 * bbUnit)).ToString("F") + "bb";
         }
-        else if (coinsCounter > 1 * a)
+        else if (coinsCounter > 1 * bbUnit)
         {
-            uiText.text = "$" + (coinsCounter / (1 * a)).ToString("F") + "bb";
+            uiText.text = "$" + (coinsCounter / (1 * bbUnit)).ToString("F") + "bb";
         }
         else if (coinsCounter > 100000000000000000)
         {

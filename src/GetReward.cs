@@ -18,7 +18,7 @@ public class GetReward : MonoBehaviour
     public GameObject CoinsReward;
     public Text ClaimX2Text;
     public GameObject DetectNetwotk;
-    float s;
+    float bbUnit;
 
     /// <summary>
     /// Called again after each claim to redraw the label. Only the object named "CLAIMX3" wires the
@@ -36,58 +36,58 @@ public class GetReward : MonoBehaviour
         coinsReward = PlayerPrefs.GetFloat("coinsReward");
         coinsCounter = PlayerPrefs.GetFloat("coinsCounter");
 
-        // s is 1e18. Thresholds above it scale past the named suffixes: 2.5e21 shows as "$2.50cc"
-        // (2.5e21 / 1e21).
-        s = 1000000000000000000f;
+        // bbUnit is 1e18. Thresholds above it scale past the named suffixes: 2.5e21 shows as
+        // "$2.50cc" (2.5e21 / 1e21).
+        bbUnit = 1000000000000000000f;
         // Checks run from largest down; each group of three divides by the same power, so 12345678
         // shows as "$12.35M".
-        if (coinsReward > 100000000000f * s)
+        if (coinsReward > 100000000000f * bbUnit)
         {
-            uiText.text = "$" + (coinsReward / (1000000000f * s)).ToString("F") + "ee";
+            uiText.text = "$" + (coinsReward / (1000000000f * bbUnit)).ToString("F") + "ee";
         }
-        else if (coinsReward > 10000000000f * s)
+        else if (coinsReward > 10000000000f * bbUnit)
         {
-            uiText.text = "$" + (coinsReward / (1000000000f * s)).ToString("F") + "ee";
+            uiText.text = "$" + (coinsReward / (1000000000f * bbUnit)).ToString("F") + "ee";
         }
-        else if (coinsReward > 1000000000f * s)
+        else if (coinsReward > 1000000000f * bbUnit)
         {
-            uiText.text = "$" + (coinsReward / (1000000000f * s)).ToString("F") + "ee";
+            uiText.text = "$" + (coinsReward / (1000000000f * bbUnit)).ToString("F") + "ee";
         }
-        else if (coinsReward > 100000000f * s)
+        else if (coinsReward > 100000000f * bbUnit)
         {
-            uiText.text = "$" + (coinsReward / (1000000f * s)).ToString("F") + "dd";
+            uiText.text = "$" + (coinsReward / (1000000f * bbUnit)).ToString("F") + "dd";
         }
-        else if (coinsReward > 10000000f * s)
+        else if (coinsReward > 10000000f * bbUnit)
         {
-            uiText.text = "$" + (coinsReward / (1000000f * s)).ToString("F") + "dd";
+            uiText.text = "$" + (coinsReward / (1000000f * bbUnit)).ToString("F") + "dd";
         }
-        else if (coinsReward > 1000000f * s)
+        else if (coinsReward > 1000000f * bbUnit)
         {
-            uiText.text = "$" + (coinsReward / (1000000f * s)).ToString("F") + "dd";
+            uiText.text = "$" + (coinsReward / (1000000f * bbUnit)).ToString("F") + "dd";
         }
-        else if (coinsReward > 100000f * s)
+        else if (coinsReward > 100000f * bbUnit)
         {
-            uiText.text = "$" + (coinsReward / (1000f * s)).ToString("F") + "cc";
+            uiText.text = "$" + (coinsReward / (1000f * bbUnit)).ToString("F") + "cc";
         }
-        else if (coinsReward > 10000f * s)
+        else if (coinsReward > 10000f * bbUnit)
         {
-            uiText.text = "$" + (coinsReward / (1000f * s)).ToString("F") + "cc";
+            uiText.text = "$" + (coinsReward / (1000f * bbUnit)).ToString("F") + "cc";
         }
-        else if (coinsReward > 1000f * s)
+        else if (coinsReward > 1000f * bbUnit)
         {
-            uiText.text = "$" + (coinsReward / (1000f * s)).ToString("F") + "cc";
+            uiText.text = "$" + (coinsReward / (1000f * bbUnit)).ToString("F") + "cc";
         }
-        else if (coinsReward > 100f * s)
+        else if (coinsReward > 100f * bbUnit)
         {
-            uiText.text = "$" + (coinsReward / (1f * s)).ToString("F") + "bb";
+            uiText.text = "$" + (coinsReward / (1f * bbUnit)).ToString("F") + "bb";
         }
-        else if (coinsReward > 10f * s)
+        else if (coinsReward > 10f * bbUnit)
         {
-            uiText.text = "$" + (coinsReward / (1f * s)).ToString("F") + "bb";
+            uiText.text = "$" + (coinsReward / (1f * bbUnit)).ToString("F") + "bb";
         }
-        else if (coinsReward > 1f * s)
+        else if (coinsReward > 1f * bbUnit)
         {
-            uiText.text = "$" + (coinsReward / (1f * s)).ToString("F") + "bb";
+            uiText.text = "$" + (coinsReward / (1f * bbUnit)).ToString("F") + "bb";
         }
         else if (coinsReward > 100000000000000000f)
         {

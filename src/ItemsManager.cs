@@ -16,7 +16,7 @@ public class ItemsManager : MonoBehaviour
     public GameObject priceText;
     public GameObject Validate;
     public GameObject Fleche;
-    private float a;
+    private float bbUnit;
     public GameObject Dollar;
     public GameObject Item;
     public GameObject Cadre;
@@ -53,8 +53,9 @@ public class ItemsManager : MonoBehaviour
     void Start()
     {
         // Scale base for the "bb" tier and above, 1e18. The float literal is rounded, so the tier
-        // boundaries are approximate. For example, 1000 * a is about 1e21, the first "cc" value.
-        a = 1000000000000000000;
+        // boundaries are approximate. For example, 1000 * bbUnit is about 1e21, the first "cc"
+        // value.
+        bbUnit = 1000000000000000000;
         nbrUp = PlayerPrefs.GetInt("nbrUp" + nbr.ToString());
         nbrToUp = PlayerPrefs.GetInt("nbrToUp" + nbr.ToString());
         items = PlayerPrefs.GetInt("Items" + nbr.ToString());
@@ -193,53 +194,53 @@ public class ItemsManager : MonoBehaviour
         // to smallest, so the first match wins.
         if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) <= 0)
         {
-            if (value >= 100000000000 * a)
+            if (value >= 100000000000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000000000 * a)).ToString("F") + "ee";
+                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000000000 * bbUnit)).ToString("F") + "ee";
             }
-            else if (value >= 10000000000 * a)
+            else if (value >= 10000000000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000000000 * a)).ToString("F") + "ee";
+                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000000000 * bbUnit)).ToString("F") + "ee";
             }
-            else if (value >= 1000000000 * a)
+            else if (value >= 1000000000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000000000 * a)).ToString("F") + "ee";
+                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000000000 * bbUnit)).ToString("F") + "ee";
             }
-            else if (value >= 100000000 * a)
+            else if (value >= 100000000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000000 * a)).ToString("F") + "dd";
+                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000000 * bbUnit)).ToString("F") + "dd";
             }
-            else if (value >= 10000000 * a)
+            else if (value >= 10000000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000000 * a)).ToString("F") + "dd";
+                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000000 * bbUnit)).ToString("F") + "dd";
             }
-            else if (value >= 1000000 * a)
+            else if (value >= 1000000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000000 * a)).ToString("F") + "dd";
+                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000000 * bbUnit)).ToString("F") + "dd";
             }
-            else if (value >= 100000 * a)
+            else if (value >= 100000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000 * a)).ToString("F") + "cc";
+                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000 * bbUnit)).ToString("F") + "cc";
             }
-            else if (value >= 10000 * a)
+            else if (value >= 10000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000 * a)).ToString("F") + "cc";
+                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000 * bbUnit)).ToString("F") + "cc";
             }
-            else if (value >= 1000 * a)
+            else if (value >= 1000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000 * a)).ToString("F") + "cc";
+                this.ValueText.GetComponent<Text>().text = "$" + (value / (1000 * bbUnit)).ToString("F") + "cc";
             }
-            else if (value >= 100 * a)
+            else if (value >= 100 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (value / (1 * a)).ToString("F") + "bb";
+                this.ValueText.GetComponent<Text>().text = "$" + (value / (1 * bbUnit)).ToString("F") + "bb";
             }
-            else if (value >= 10 * a)
+            else if (value >= 10 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (value / (1 * a)).ToString("F") + "bb";
+                this.ValueText.GetComponent<Text>().text = "$" + (value / (1 * bbUnit)).ToString("F") + "bb";
             }
-            else if (value >= 1 * a)
+            else if (value >= 1 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (value / (1 * a)).ToString("F") + "bb";
+                this.ValueText.GetComponent<Text>().text = "$" + (value / (1 * bbUnit)).ToString("F") + "bb";
             }
             else if (value >= 100000000000000000)
             {
@@ -311,53 +312,53 @@ public class ItemsManager : MonoBehaviour
         }
         else
         {
-            if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 100000000000 * a)
+            if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 100000000000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000000000 * a)).ToString("F") + "ee";
+                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000000000 * bbUnit)).ToString("F") + "ee";
             }
-            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 10000000000 * a)
+            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 10000000000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000000000 * a)).ToString("F") + "ee";
+                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000000000 * bbUnit)).ToString("F") + "ee";
             }
-            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 1000000000 * a)
+            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 1000000000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000000000 * a)).ToString("F") + "ee";
+                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000000000 * bbUnit)).ToString("F") + "ee";
             }
-            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 100000000 * a)
+            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 100000000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000000 * a)).ToString("F") + "dd";
+                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000000 * bbUnit)).ToString("F") + "dd";
             }
-            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 10000000 * a)
+            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 10000000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000000 * a)).ToString("F") + "dd";
+                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000000 * bbUnit)).ToString("F") + "dd";
             }
-            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 1000000 * a)
+            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 1000000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000000 * a)).ToString("F") + "dd";
+                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000000 * bbUnit)).ToString("F") + "dd";
             }
-            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 100000 * a)
+            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 100000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000 * a)).ToString("F") + "cc";
+                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000 * bbUnit)).ToString("F") + "cc";
             }
-            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 10000 * a)
+            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 10000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000 * a)).ToString("F") + "cc";
+                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000 * bbUnit)).ToString("F") + "cc";
             }
-            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 1000 * a)
+            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 1000 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000 * a)).ToString("F") + "cc";
+                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1000 * bbUnit)).ToString("F") + "cc";
             }
-            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 100 * a)
+            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 100 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1 * a)).ToString("F") + "bb";
+                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1 * bbUnit)).ToString("F") + "bb";
             }
-            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 10 * a)
+            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 10 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1 * a)).ToString("F") + "bb";
+                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1 * bbUnit)).ToString("F") + "bb";
             }
-            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 1 * a)
+            else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 1 * bbUnit)
             {
-                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1 * a)).ToString("F") + "bb";
+                this.ValueText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) / (1 * bbUnit)).ToString("F") + "bb";
             }
             else if (PlayerPrefs.GetFloat("valueItems" + nbr.ToString()) >= 100000000000000000)
             {
@@ -427,53 +428,53 @@ public class ItemsManager : MonoBehaviour
         }
         // Price label uses the same tiers but with one decimal ("f1"). Example: 12345 becomes
         // "$12.3K".
-        if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 100000000000 * a)
+        if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 100000000000 * bbUnit)
         {
-            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000000000 * a)).ToString("f1") + "ee";
+            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000000000 * bbUnit)).ToString("f1") + "ee";
         }
-        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 10000000000 * a)
+        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 10000000000 * bbUnit)
         {
-            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000000000 * a)).ToString("f1") + "ee";
+            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000000000 * bbUnit)).ToString("f1") + "ee";
         }
-        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 1000000000 * a)
+        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 1000000000 * bbUnit)
         {
-            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000000000 * a)).ToString("f1") + "ee";
+            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000000000 * bbUnit)).ToString("f1") + "ee";
         }
-        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 100000000 * a)
+        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 100000000 * bbUnit)
         {
-            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000000 * a)).ToString("f1") + "dd";
+            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000000 * bbUnit)).ToString("f1") + "dd";
         }
-        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 10000000 * a)
+        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 10000000 * bbUnit)
         {
-            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000000 * a)).ToString("f1") + "dd";
+            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000000 * bbUnit)).ToString("f1") + "dd";
         }
-        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 1000000 * a)
+        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 1000000 * bbUnit)
         {
-            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000000 * a)).ToString("f1") + "dd";
+            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000000 * bbUnit)).ToString("f1") + "dd";
         }
-        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 100000 * a)
+        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 100000 * bbUnit)
         {
-            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000 * a)).ToString("f1") + "cc";
+            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000 * bbUnit)).ToString("f1") + "cc";
         }
-        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 10000 * a)
+        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 10000 * bbUnit)
         {
-            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000 * a)).ToString("f1") + "cc";
+            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000 * bbUnit)).ToString("f1") + "cc";
         }
-        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 1000 * a)
+        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 1000 * bbUnit)
         {
-            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000 * a)).ToString("f1") + "cc";
+            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1000 * bbUnit)).ToString("f1") + "cc";
         }
-        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 100 * a)
+        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 100 * bbUnit)
         {
-            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1 * a)).ToString("f1") + "bb";
+            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1 * bbUnit)).ToString("f1") + "bb";
         }
-        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 10 * a)
+        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 10 * bbUnit)
         {
-            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1 * a)).ToString("f1") + "bb";
+            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1 * bbUnit)).ToString("f1") + "bb";
         }
-        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 1 * a)
+        else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 1 * bbUnit)
         {
-            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1 * a)).ToString("f1") + "bb";
+            this.priceText.GetComponent<Text>().text = "$" + (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) / (1 * bbUnit)).ToString("f1") + "bb";
         }
         else if (PlayerPrefs.GetFloat("priceItems" + nbr.ToString()) >= 100000000000000000)
         {

@@ -12,7 +12,7 @@ public class UpgradeCadence : MonoBehaviour
     public Text timeCadenceText;
     float priceCadence;
     float timeCadence;
-    float a;
+    float bbUnit;
     public GameObject Dollar;
     public GameObject Cadence;
     public GameObject Tuto1;
@@ -37,7 +37,7 @@ public class UpgradeCadence : MonoBehaviour
         }     
         // 1e18 as a float is the base for the "bb" and higher suffixes. Example: 2.5e18 shows as
         // "$2.50bb".
-        a = Mathf.Pow(10,18);
+        bbUnit = Mathf.Pow(10,18);
 
         timeCadence=PlayerPrefs.GetFloat("timeCadence"+stage);
         priceCadence=PlayerPrefs.GetFloat("priceCadence"+stage);
@@ -79,41 +79,41 @@ public class UpgradeCadence : MonoBehaviour
         }
 
         
-        else if (priceCadence >1e11f*a){
-            priceCadenceText.text ="$"+(priceCadence/(1e9f * a)).ToString("F") + "ee" ;
+        else if (priceCadence >1e11f*bbUnit){
+            priceCadenceText.text ="$"+(priceCadence/(1e9f * bbUnit)).ToString("F") + "ee" ;
         }
-        else if (priceCadence >1e10f*a){
-            priceCadenceText.text ="$"+(priceCadence/(1e9f * a)).ToString("F") + "ee" ;
+        else if (priceCadence >1e10f*bbUnit){
+            priceCadenceText.text ="$"+(priceCadence/(1e9f * bbUnit)).ToString("F") + "ee" ;
         }
-        else if (priceCadence >1e9f*a){
-            priceCadenceText.text ="$"+(priceCadence/(1e9f*a)).ToString("F") + "ee" ;
+        else if (priceCadence >1e9f*bbUnit){
+            priceCadenceText.text ="$"+(priceCadence/(1e9f*bbUnit)).ToString("F") + "ee" ;
         }
-        else if (priceCadence >1e8f*a){
-            priceCadenceText.text ="$"+(priceCadence/(1e6f*a)).ToString("F") + "dd" ;
+        else if (priceCadence >1e8f*bbUnit){
+            priceCadenceText.text ="$"+(priceCadence/(1e6f*bbUnit)).ToString("F") + "dd" ;
         }
-        else if (priceCadence >1e7f*a){
-            priceCadenceText.text ="$"+(priceCadence/(1e6f*a)).ToString("F") + "dd" ;
+        else if (priceCadence >1e7f*bbUnit){
+            priceCadenceText.text ="$"+(priceCadence/(1e6f*bbUnit)).ToString("F") + "dd" ;
         }
-        else if (priceCadence >1e6f*a){
-            priceCadenceText.text ="$"+(priceCadence/(1e6f*a)).ToString("F") + "dd" ;
+        else if (priceCadence >1e6f*bbUnit){
+            priceCadenceText.text ="$"+(priceCadence/(1e6f*bbUnit)).ToString("F") + "dd" ;
         }
-        else if (priceCadence >1e5f*a){
-            priceCadenceText.text ="$"+(priceCadence/(1e3f*a)).ToString("F") + "cc" ;
+        else if (priceCadence >1e5f*bbUnit){
+            priceCadenceText.text ="$"+(priceCadence/(1e3f*bbUnit)).ToString("F") + "cc" ;
         }
-        else if (priceCadence >1e4f*a){
-            priceCadenceText.text ="$"+(priceCadence/(1e3f*a)).ToString("F") + "cc" ;
+        else if (priceCadence >1e4f*bbUnit){
+            priceCadenceText.text ="$"+(priceCadence/(1e3f*bbUnit)).ToString("F") + "cc" ;
         }
-        else if (priceCadence >1000*a){
-            priceCadenceText.text ="$"+(priceCadence/(1e3f*a)).ToString("F") + "cc" ;
+        else if (priceCadence >1000*bbUnit){
+            priceCadenceText.text ="$"+(priceCadence/(1e3f*bbUnit)).ToString("F") + "cc" ;
         }
-        else if (priceCadence > 100*a){
-            priceCadenceText.text ="$"+(priceCadence/(1*a)).ToString("F") + "bb" ;
+        else if (priceCadence > 100*bbUnit){
+            priceCadenceText.text ="$"+(priceCadence/(1*bbUnit)).ToString("F") + "bb" ;
         }
-        else if (priceCadence > 10*a){
-            priceCadenceText.text ="$"+(priceCadence/(1*a)).ToString("F") + "bb" ;
+        else if (priceCadence > 10*bbUnit){
+            priceCadenceText.text ="$"+(priceCadence/(1*bbUnit)).ToString("F") + "bb" ;
         }
-        else if (priceCadence > 1*a){
-            priceCadenceText.text ="$"+(priceCadence/(1*a)).ToString("F") + "bb" ;
+        else if (priceCadence > 1*bbUnit){
+            priceCadenceText.text ="$"+(priceCadence/(1*bbUnit)).ToString("F") + "bb" ;
         }
         else if (priceCadence > 1e17f){
             priceCadenceText.text ="$"+(priceCadence/(1e15f)).ToString("F") + "aa" ;

@@ -14,7 +14,7 @@ public class UpgradeForce : MonoBehaviour
     public Text timeForceText;
     private float priceForce;
     private float timeForce;
-    private float a;
+    private float bbUnit;
 
     public GameObject Dollar;
     public GameObject Force;
@@ -35,9 +35,9 @@ public class UpgradeForce : MonoBehaviour
             PlayerPrefs.SetFloat("timeForce" + 0.ToString(), PlayerPrefs.GetFloat("timeForce"));
         }
 
-        // Scale for the suffixes above T: a is 1e18, so "bb" starts at 1e18, "cc" at 1e21, "dd" at
-        // 1e24 and "ee" at 1e27.
-        a = 1e+18f;
+        // Scale for the suffixes above T: bbUnit is 1e18, so "bb" starts at 1e18, "cc" at 1e21, "dd"
+        // at 1e24 and "ee" at 1e27.
+        bbUnit = 1e+18f;
 
         timeForce = PlayerPrefs.GetFloat("timeForce" + stage.ToString());
 
@@ -71,54 +71,54 @@ public class UpgradeForce : MonoBehaviour
             GetComponent<Button>().interactable = false;
         }
         //Number text format
-        else if (priceForce > 1e+11f * a)
+        else if (priceForce > 1e+11f * bbUnit)
         {
-            priceForceText.text = "$" + (priceForce / (1e+9f * a)).ToString("F") + "ee";
+            priceForceText.text = "$" + (priceForce / (1e+9f * bbUnit)).ToString("F") + "ee";
         }
-        else if (priceForce > 1e+10f * a)
+        else if (priceForce > 1e+10f * bbUnit)
         {
-            priceForceText.text = "$" + (priceForce / (1e+9f * a)).ToString("F") + "ee";
+            priceForceText.text = "$" + (priceForce / (1e+9f * bbUnit)).ToString("F") + "ee";
         }
-        else if (priceForce > 1e+9f * a)
+        else if (priceForce > 1e+9f * bbUnit)
         {
-            priceForceText.text = "$" + (priceForce / (1e+9f * a)).ToString("F") + "ee";
+            priceForceText.text = "$" + (priceForce / (1e+9f * bbUnit)).ToString("F") + "ee";
         }
-        else if (priceForce > 1e+8f * a)
+        else if (priceForce > 1e+8f * bbUnit)
         {
-            priceForceText.text = "$" + (priceForce / (1e+6f * a)).ToString("F") + "dd";
+            priceForceText.text = "$" + (priceForce / (1e+6f * bbUnit)).ToString("F") + "dd";
         }
-        else if (priceForce > 1e+7f * a)
+        else if (priceForce > 1e+7f * bbUnit)
         {
-            priceForceText.text = "$" + (priceForce / (1e+6f * a)).ToString("F") + "dd";
+            priceForceText.text = "$" + (priceForce / (1e+6f * bbUnit)).ToString("F") + "dd";
         }
-        else if (priceForce > 1e+6f * a)
+        else if (priceForce > 1e+6f * bbUnit)
         {
-            priceForceText.text = "$" + (priceForce / (1e+6f * a)).ToString("F") + "dd";
+            priceForceText.text = "$" + (priceForce / (1e+6f * bbUnit)).ToString("F") + "dd";
         }
-        else if (priceForce > 100000 * a)
+        else if (priceForce > 100000 * bbUnit)
         {
-            priceForceText.text = "$" + (priceForce / (1000 * a)).ToString("F") + "cc";
+            priceForceText.text = "$" + (priceForce / (1000 * bbUnit)).ToString("F") + "cc";
         }
-        else if (priceForce > 10000 * a)
+        else if (priceForce > 10000 * bbUnit)
         {
-            priceForceText.text = "$" + (priceForce / (1000 * a)).ToString("F") + "cc";
+            priceForceText.text = "$" + (priceForce / (1000 * bbUnit)).ToString("F") + "cc";
         }
-        else if (priceForce > 1000 * a)
+        else if (priceForce > 1000 * bbUnit)
         {
-            priceForceText.text = "$" + (priceForce / (1000 * a)).ToString("F") + "cc";
+            priceForceText.text = "$" + (priceForce / (1000 * bbUnit)).ToString("F") + "cc";
         }
-        else if (priceForce > 100 * a)
+        else if (priceForce > 100 * bbUnit)
         {
-            // With a = 1e18, a price of 2.5e19 shows as "$25.00bb".
-            priceForceText.text = "$" + (priceForce / (1 * a)).ToString("F") + "bb";
+            // With bbUnit = 1e18, a price of 2.5e19 shows as "$25.00bb".
+            priceForceText.text = "$" + (priceForce / (1 * bbUnit)).ToString("F") + "bb";
         }
-        else if (priceForce > 10 * a)
+        else if (priceForce > 10 * bbUnit)
         {
-            priceForceText.text = "$" + (priceForce / (1 * a)).ToString("F") + "bb";
+            priceForceText.text = "$" + (priceForce / (1 * bbUnit)).ToString("F") + "bb";
         }
-        else if (priceForce > 1 * a)
+        else if (priceForce > 1 * bbUnit)
         {
-            priceForceText.text = "$" + (priceForce / (1 * a)).ToString("F") + "bb";
+            priceForceText.text = "$" + (priceForce / (1 * bbUnit)).ToString("F") + "bb";
         }
         else if (priceForce > 1e+17f)
         {

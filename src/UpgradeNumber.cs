@@ -13,11 +13,11 @@ public class UpgradeNumber : MonoBehaviour {
     public Text timeNumberText;
     private float priceNumber;
     private float timeNumber;
-    private float a;
+    private float bbUnit;
 
     void Start()
     {
-        a = 1e+18f;
+        bbUnit = 1e+18f;
 
         timeNumber = PlayerPrefs.GetFloat("timeNumber");
 
@@ -42,53 +42,53 @@ public class UpgradeNumber : MonoBehaviour {
             GetComponent<Button>().interactable = false;
         }
         //Number text format
-        else if (priceNumber >= 1e+11f * a)
+        else if (priceNumber >= 1e+11f * bbUnit)
         {
-            priceNumberText.text = "$" + (priceNumber / (1e+9f * a)).ToString("F") + "ee";
+            priceNumberText.text = "$" + (priceNumber / (1e+9f * bbUnit)).ToString("F") + "ee";
         }
-        else if (priceNumber >= 1e+10f * a)
+        else if (priceNumber >= 1e+10f * bbUnit)
         {
-            priceNumberText.text = "$" + (priceNumber / (1e+9f * a)).ToString("F") + "ee";
+            priceNumberText.text = "$" + (priceNumber / (1e+9f * bbUnit)).ToString("F") + "ee";
         }
-        else if (priceNumber >= 1e+9f * a)
+        else if (priceNumber >= 1e+9f * bbUnit)
         {
-            priceNumberText.text = "$" + (priceNumber / (1e+9f * a)).ToString("F") + "ee";
+            priceNumberText.text = "$" + (priceNumber / (1e+9f * bbUnit)).ToString("F") + "ee";
         }
-        else if (priceNumber >= 1e+8f * a)
+        else if (priceNumber >= 1e+8f * bbUnit)
         {
-            priceNumberText.text = "$" + (priceNumber / (1e+6f * a)).ToString("F") + "dd";
+            priceNumberText.text = "$" + (priceNumber / (1e+6f * bbUnit)).ToString("F") + "dd";
         }
-        else if (priceNumber >= 1e+7f * a)
+        else if (priceNumber >= 1e+7f * bbUnit)
         {
-            priceNumberText.text = "$" + (priceNumber / (1e+6f * a)).ToString("F") + "dd";
+            priceNumberText.text = "$" + (priceNumber / (1e+6f * bbUnit)).ToString("F") + "dd";
         }
-        else if (priceNumber >= 1e+6f * a)
+        else if (priceNumber >= 1e+6f * bbUnit)
         {
-            priceNumberText.text = "$" + (priceNumber / (1e+6f * a)).ToString("F") + "dd";
+            priceNumberText.text = "$" + (priceNumber / (1e+6f * bbUnit)).ToString("F") + "dd";
         }
-        else if (priceNumber >= 100000 * a)
+        else if (priceNumber >= 100000 * bbUnit)
         {
-            priceNumberText.text = "$" + (priceNumber / (1000 * a)).ToString("F") + "cc";
+            priceNumberText.text = "$" + (priceNumber / (1000 * bbUnit)).ToString("F") + "cc";
         }
-        else if (priceNumber >= 10000 * a)
+        else if (priceNumber >= 10000 * bbUnit)
         {
-            priceNumberText.text = "$" + (priceNumber / (1000 * a)).ToString("F") + "cc";
+            priceNumberText.text = "$" + (priceNumber / (1000 * bbUnit)).ToString("F") + "cc";
         }
-        else if (priceNumber >= 1000 * a)
+        else if (priceNumber >= 1000 * bbUnit)
         {
-            priceNumberText.text = "$" + (priceNumber / (1000 * a)).ToString("F") + "cc";
+            priceNumberText.text = "$" + (priceNumber / (1000 * bbUnit)).ToString("F") + "cc";
         }
-        else if (priceNumber >= 100 * a)
+        else if (priceNumber >= 100 * bbUnit)
         {
-            priceNumberText.text = "$" + (priceNumber / (1 * a)).ToString("F") + "bb";
+            priceNumberText.text = "$" + (priceNumber / (1 * bbUnit)).ToString("F") + "bb";
         }
-        else if (priceNumber >= 10 * a)
+        else if (priceNumber >= 10 * bbUnit)
         {
-            priceNumberText.text = "$" + (priceNumber / (1 * a)).ToString("F") + "bb";
+            priceNumberText.text = "$" + (priceNumber / (1 * bbUnit)).ToString("F") + "bb";
         }
-        else if (priceNumber >= 1 * a)
+        else if (priceNumber >= 1 * bbUnit)
         {
-            priceNumberText.text = "$" + (priceNumber / (1 * a)).ToString("F") + "bb";
+            priceNumberText.text = "$" + (priceNumber / (1 * bbUnit)).ToString("F") + "bb";
         }
         else if (priceNumber >= 1e+17f)
         {

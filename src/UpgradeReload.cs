@@ -13,7 +13,7 @@ public class UpgradeReload : MonoBehaviour {
     public Text timeReloadText;
     private float priceReload;
     private float timeReload;
-    private float a;
+    private float bbUnit;
 
     public GameObject Dollar;
     public GameObject Reload;
@@ -26,7 +26,7 @@ public class UpgradeReload : MonoBehaviour {
 
     void Start()
     {
-        a = 1e+18f;
+        bbUnit = 1e+18f;
 
         // Moves unsuffixed reload keys into stage 0 the first time, matching the hit-strength
         // button, so earlier saves carry over; a stage 0 time bought down to 0 stays.
@@ -79,53 +79,53 @@ public class UpgradeReload : MonoBehaviour {
             GetComponent<Button>().interactable = false;
         }
         //Number text format
-        else if (priceReload > 1e+11f * a)
+        else if (priceReload > 1e+11f * bbUnit)
         {
-            priceReloadText.text = "$" + (priceReload / (1e+9f * a)).ToString("F") + "ee";
+            priceReloadText.text = "$" + (priceReload / (1e+9f * bbUnit)).ToString("F") + "ee";
         }
-        else if (priceReload > 1e+10f * a)
+        else if (priceReload > 1e+10f * bbUnit)
         {
-            priceReloadText.text = "$" + (priceReload / (1e+9f * a)).ToString("F") + "ee";
+            priceReloadText.text = "$" + (priceReload / (1e+9f * bbUnit)).ToString("F") + "ee";
         }
-        else if (priceReload > 1e+9f * a)
+        else if (priceReload > 1e+9f * bbUnit)
         {
-            priceReloadText.text = "$" + (priceReload / (1e+9f * a)).ToString("F") + "ee";
+            priceReloadText.text = "$" + (priceReload / (1e+9f * bbUnit)).ToString("F") + "ee";
         }
-        else if (priceReload > 1e+8f * a)
+        else if (priceReload > 1e+8f * bbUnit)
         {
-            priceReloadText.text = "$" + (priceReload / (1e+6f * a)).ToString("F") + "dd";
+            priceReloadText.text = "$" + (priceReload / (1e+6f * bbUnit)).ToString("F") + "dd";
         }
-        else if (priceReload > 1e+7f * a)
+        else if (priceReload > 1e+7f * bbUnit)
         {
-            priceReloadText.text = "$" + (priceReload / (1e+6f * a)).ToString("F") + "dd";
+            priceReloadText.text = "$" + (priceReload / (1e+6f * bbUnit)).ToString("F") + "dd";
         }
-        else if (priceReload > 1e+6f * a)
+        else if (priceReload > 1e+6f * bbUnit)
         {
-            priceReloadText.text = "$" + (priceReload / (1e+6f * a)).ToString("F") + "dd";
+            priceReloadText.text = "$" + (priceReload / (1e+6f * bbUnit)).ToString("F") + "dd";
         }
-        else if (priceReload > 100000 * a)
+        else if (priceReload > 100000 * bbUnit)
         {
-            priceReloadText.text = "$" + (priceReload / (1000 * a)).ToString("F") + "cc";
+            priceReloadText.text = "$" + (priceReload / (1000 * bbUnit)).ToString("F") + "cc";
         }
-        else if (priceReload > 10000 * a)
+        else if (priceReload > 10000 * bbUnit)
         {
-            priceReloadText.text = "$" + (priceReload / (1000 * a)).ToString("F") + "cc";
+            priceReloadText.text = "$" + (priceReload / (1000 * bbUnit)).ToString("F") + "cc";
         }
-        else if (priceReload > 1000 * a)
+        else if (priceReload > 1000 * bbUnit)
         {
-            priceReloadText.text = "$" + (priceReload / (1000 * a)).ToString("F") + "cc";
+            priceReloadText.text = "$" + (priceReload / (1000 * bbUnit)).ToString("F") + "cc";
         }
-        else if (priceReload > 100 * a)
+        else if (priceReload > 100 * bbUnit)
         {
-            priceReloadText.text = "$" + (priceReload / (1 * a)).ToString("F") + "bb";
+            priceReloadText.text = "$" + (priceReload / (1 * bbUnit)).ToString("F") + "bb";
         }
-        else if (priceReload > 10 * a)
+        else if (priceReload > 10 * bbUnit)
         {
-            priceReloadText.text = "$" + (priceReload / (1 * a)).ToString("F") + "bb";
+            priceReloadText.text = "$" + (priceReload / (1 * bbUnit)).ToString("F") + "bb";
         }
-        else if (priceReload > 1 * a)
+        else if (priceReload > 1 * bbUnit)
         {
-            priceReloadText.text = "$" + (priceReload / (1 * a)).ToString("F") + "bb";
+            priceReloadText.text = "$" + (priceReload / (1 * bbUnit)).ToString("F") + "bb";
         }
         else if (priceReload > 1e+17f)
         {
