@@ -12,7 +12,7 @@ public class BreakScript : MonoBehaviour {
     public GameObject[] Tuto;
 
     //! place in the tuto
-    private int value;
+    private int tutoStep;
 
     //! stage went to use this script
     public int stage;
@@ -98,24 +98,24 @@ public class BreakScript : MonoBehaviour {
     {
         if (PlayerPrefs.GetInt("Tuto") == 0)
         {
-            // value is not saved, so reloading the scene restarts the steps from the first.
-            value++;
-            if (value == 1)
+            // tutoStep is not saved, so reloading the scene restarts the steps from the first.
+            tutoStep++;
+            if (tutoStep == 1)
             {
                 Tuto[1].SetActive(false);
                 Tuto[2].SetActive(true);
             }
-            else if (value == 2)
+            else if (tutoStep == 2)
             {
                 Tuto[2].SetActive(false);
                 Tuto[3].SetActive(true);
             }
-            else if (value == 3)
+            else if (tutoStep == 3)
             {
                 Tuto[3].SetActive(false);
                 Tuto[4].SetActive(true);
             }
-            else if (value == 4)
+            else if (tutoStep == 4)
             {
                 Tuto[4].SetActive(false);
                 Tuto[0].SetActive(false);

@@ -56,17 +56,17 @@ public class GameController : MonoBehaviour
     /// </summary>
     private void InvokeBall()
     {
-        int nbb = PlayerPrefs.GetInt("ItemsNumber" + stage.ToString());
+        int itemsNumber = PlayerPrefs.GetInt("ItemsNumber" + stage.ToString());
         // Seeds the stage-0 count from "Items" only while it reads 0; Start does the same check.
         if (PlayerPrefs.GetInt("ItemsNumber" + 0.ToString()) == 0)
         {
             PlayerPrefs.SetInt("ItemsNumber" + 0.ToString(), PlayerPrefs.GetInt("Items"));
         }
-        if (nbb == 0)
+        if (itemsNumber == 0)
         {
             Instantiate(Ball);
         }
-        if (nbb == 1)
+        if (itemsNumber == 1)
         {
             int spawnObject = Random.Range(0, 2);
             if (spawnObject == 0)
@@ -79,7 +79,7 @@ public class GameController : MonoBehaviour
                 Instantiate(Carote);
             }
         }
-        if (nbb == 2)
+        if (itemsNumber == 2)
         {
             // The int overload of Random.Range excludes the upper bound, so this yields 0, 1 or 2.
             int spawnObject = Random.Range(0, 3);
@@ -97,7 +97,7 @@ public class GameController : MonoBehaviour
                 Instantiate(GSM);
             }
         }
-        if (nbb == 3)
+        if (itemsNumber == 3)
         {
             int spawnObject = Random.Range(0, 4);
             if (spawnObject == 0)
@@ -118,7 +118,7 @@ public class GameController : MonoBehaviour
                 Instantiate(Tortue);
             }
         }
-        if (nbb == 4)
+        if (itemsNumber == 4)
         {
             int spawnObject = Random.Range(0, 5);
             if (spawnObject == 0)
@@ -143,7 +143,7 @@ public class GameController : MonoBehaviour
                 Instantiate(Pomme);
             }
         }
-        if (nbb == 5)
+        if (itemsNumber == 5)
         {
             int spawnObject = Random.Range(0, 6);
             if (spawnObject == 0)
@@ -172,7 +172,7 @@ public class GameController : MonoBehaviour
                 Instantiate(Licorne);
             }
         }
-        if (nbb == 6)
+        if (itemsNumber == 6)
         {
             int spawnObject = Random.Range(0, 7);
             if (spawnObject == 0)
@@ -205,7 +205,7 @@ public class GameController : MonoBehaviour
                 Instantiate(Caca);
             }
         }
-        if (nbb == 7)
+        if (itemsNumber == 7)
         {
             int spawnObject = Random.Range(0, 8);
             if (spawnObject == 0)
@@ -242,7 +242,7 @@ public class GameController : MonoBehaviour
                 Instantiate(Scientifique);
             }
         }
-        if (nbb == 8)
+        if (itemsNumber == 8)
         {
             int spawnObject = Random.Range(0, 9);
             if (spawnObject == 0)
@@ -372,11 +372,11 @@ public class GameController : MonoBehaviour
             }
         }
 
-        float timeMove = PlayerPrefs.GetFloat("timeLevel");
-        timeMove -= Time.deltaTime;
-        PlayerPrefs.SetFloat("timeLevel", timeMove);
+        float timeLevel = PlayerPrefs.GetFloat("timeLevel");
+        timeLevel -= Time.deltaTime;
+        PlayerPrefs.SetFloat("timeLevel", timeLevel);
         // Only the off switch happens here; the level-up and x2 flags are set elsewhere.
-        if (timeMove <= 0)
+        if (timeLevel <= 0)
         {
             AdsLevelUp.levelUp = false;
         }

@@ -19,7 +19,7 @@ public class PlayerManager : MonoBehaviour
     public float value;
     float timeForce;
     int nbrColl;
-    private float timeNumber;
+    private float items;
     public GameObject Splash;
 
     public int stage;
@@ -54,7 +54,7 @@ public class PlayerManager : MonoBehaviour
                 }
         }    
 
-        timeNumber = PlayerPrefs.GetInt("Items");
+        items = PlayerPrefs.GetInt("Items");
 
     // Debris gets a random push of up to 300 on each axis so the pieces scatter; items are only
     // jittered in place, and only once "Items" is at least 1.
@@ -64,7 +64,7 @@ public class PlayerManager : MonoBehaviour
         int y = Random.Range(-300,300);
         GetComponent<Rigidbody2D>().AddForce (new Vector2 (x, y));
         }
-    else if(timeNumber >=1)
+    else if(items >=1)
         {
         transform.position = new Vector3(transform.position.x+ Random.Range(-0.6f,0.6f), transform.position.y+Random.Range(-0.8f,0.8f), transform.position.z);
         }
@@ -107,60 +107,60 @@ public class PlayerManager : MonoBehaviour
         {
         value = PlayerPrefs.GetFloat("valueItems"+nbr, value);
 
-        GameObject TValue =  Instantiate(textO, new Vector3(0f,0f,0f), Quaternion.identity);
-        TValue.transform.SetParent(GameObject.Find("CoinsAnim").transform,false);
+        GameObject valueText =  Instantiate(textO, new Vector3(0f,0f,0f), Quaternion.identity);
+        valueText.transform.SetParent(GameObject.Find("CoinsAnim").transform,false);
 
                 // While the x2 ad reward is active, both the shown amount and the banked amount
                 // are doubled. Example: value 5 adds 10.
                 if (AdsX2.doubleMoney == true)
                 {
-                    TValue.GetComponent<ValueText>().value = value*2;
-                    float cc= PlayerPrefs.GetFloat("coinsCounter");
-                    cc += (value*2);
-                    PlayerPrefs.SetFloat("coinsCounter",cc);
+                    valueText.GetComponent<ValueText>().value = value*2;
+                    float coinsCounter= PlayerPrefs.GetFloat("coinsCounter");
+                    coinsCounter += (value*2);
+                    PlayerPrefs.SetFloat("coinsCounter",coinsCounter);
 
                 }
                 else
                 {
-                    TValue.GetComponent<ValueText>().value = value;
-                    float cc= PlayerPrefs.GetFloat("coinsCounter");
-                    cc += value;
-                    PlayerPrefs.SetFloat("coinsCounter",cc);
+                    valueText.GetComponent<ValueText>().value = value;
+                    float coinsCounter= PlayerPrefs.GetFloat("coinsCounter");
+                    coinsCounter += value;
+                    PlayerPrefs.SetFloat("coinsCounter",coinsCounter);
 
                 }
               
         // Two counters rise together. The level-up ad bonus counts each crush as 2. The milestone
         // checks below use only "itemsCrushed".
-        int itemCru = PlayerPrefs.GetInt("itemsCrush");
-        int itemCed = PlayerPrefs.GetInt("itemsCrushed");
+        int itemsCrush = PlayerPrefs.GetInt("itemsCrush");
+        int itemsCrushed = PlayerPrefs.GetInt("itemsCrushed");
         
         if (AdsLevelUp.levelUp == true)
         {
-           itemCed+=2;
-           itemCru+=2;
-            PlayerPrefs.SetInt("itemsCrush",itemCru);
-            PlayerPrefs.SetInt("itemsCrushed",itemCed);
+           itemsCrushed+=2;
+           itemsCrush+=2;
+            PlayerPrefs.SetInt("itemsCrush",itemsCrush);
+            PlayerPrefs.SetInt("itemsCrushed",itemsCrushed);
         }
         else
         {
-           itemCed+=1;
-           itemCru+=1;
-        PlayerPrefs.SetInt("itemsCrush",itemCru);
-        PlayerPrefs.SetInt("itemsCrushed",itemCed); 
+           itemsCrushed+=1;
+           itemsCrush+=1;
+        PlayerPrefs.SetInt("itemsCrush",itemsCrush);
+        PlayerPrefs.SetInt("itemsCrushed",itemsCrushed); 
 
         }
 
             // The 500000 milestone is checked first. Because of the else, a crush that grants it
             // cannot also grant the 50000 one in the same call. The "Achete" flags keep each
             // reward to a single grant.
-            if(itemCed>=500000 && PlayerPrefs.GetInt("Achete"+8)==0)  
+            if(itemsCrushed>=500000 && PlayerPrefs.GetInt("Achete"+8)==0)  
             {
                 PlayerPrefs.SetInt("Achete"+8, 1);
                 Camera.main.GetComponent<DailyReward>().UnlockDay8();
             }
             else
             {
-                if(itemCed>=50000)  
+                if(itemsCrushed>=50000)  
                 {
 
                     if (PlayerPrefs.GetInt("Achete"+4)==0)

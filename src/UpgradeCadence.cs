@@ -169,11 +169,11 @@ public class UpgradeCadence : MonoBehaviour
 
     void Update()
     {
-        float cc= PlayerPrefs.GetFloat("coinsCounter");
+        float coins= PlayerPrefs.GetFloat("coinsCounter");
           priceCadence=PlayerPrefs.GetFloat("priceCadence"+stage);
 
         // Above 0.2, the MAX range of Start and Buy, and with enough coins the button is enabled.
-        if (cc>=priceCadence && timeCadence > 0.2f){
+        if (coins>=priceCadence && timeCadence > 0.2f){
 
         GetComponent<Button>().interactable = true;
         GetComponent<Image>().color =Yellow;
@@ -196,7 +196,7 @@ public class UpgradeCadence : MonoBehaviour
     /// </summary>
     public void Buy(){
         
-        float cc= PlayerPrefs.GetFloat("coinsCounter");
+        float coins= PlayerPrefs.GetFloat("coinsCounter");
         timeCadence=PlayerPrefs.GetFloat("timeCadence"+stage);
         priceCadence=PlayerPrefs.GetFloat("priceCadence"+stage);
 
@@ -204,7 +204,7 @@ public class UpgradeCadence : MonoBehaviour
             return;
         }
 
-        if (cc >=priceCadence){
+        if (coins >=priceCadence){
             Particules.GetComponent<ParticleSystem>().Play();
             Facebook.Unity.FB.LogAppEvent ("upgrade_machineLevel");
 
@@ -217,8 +217,8 @@ public class UpgradeCadence : MonoBehaviour
                 PlayerPrefs.SetInt("Tuto" , 2);
                  }
 
-            cc -= priceCadence;
-            PlayerPrefs.SetFloat("coinsCounter",cc);
+            coins -= priceCadence;
+            PlayerPrefs.SetFloat("coinsCounter",coins);
 
             // Once the interval is at 0.6 s or below, the price rises 10x per step; above that it
             // doubles. Example: 10 becomes 20, then 40.
