@@ -30,7 +30,7 @@ public class CoinsCounter : MonoBehaviour
         {
             // Before the tutorial starts, item slot 0 is worth 2, so the first coins can be earned
             // before any save exists.
-            PlayerPrefs.SetFloat("valueItems" + 0.ToString(), 2);
+            PlayerPrefs.SetFloat("valueItems" + 0, 2);
         }
         coinsCounter = PlayerPrefs.GetFloat("coinsCounter");
 	}

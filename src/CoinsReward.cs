@@ -113,7 +113,7 @@ public class CoinsReward : MonoBehaviour
         endTimeSecond = PlayerPrefs.GetFloat("endTimeSecond");
 
         int Item = PlayerPrefs.GetInt("Items");
-        float timeCadenceValue = PlayerPrefs.GetFloat("timeCadence" + 0.ToString());
+        float timeCadenceValue = PlayerPrefs.GetFloat("timeCadence" + 0);
         float valueItems = PlayerPrefs.GetFloat("valueItems" + Item.ToString());
 
         currentTimeTotal = currentTimeHours * 3600 + currentTimeMinuts * 60 + currentTimeSecond;

@@ -58,9 +58,9 @@ public class GameController : MonoBehaviour
     {
         int itemsNumber = PlayerPrefs.GetInt("ItemsNumber" + stage.ToString());
         // Seeds the stage-0 count from "Items" only while it reads 0; Start does the same check.
-        if (PlayerPrefs.GetInt("ItemsNumber" + 0.ToString()) == 0)
+        if (PlayerPrefs.GetInt("ItemsNumber" + 0) == 0)
         {
-            PlayerPrefs.SetInt("ItemsNumber" + 0.ToString(), PlayerPrefs.GetInt("Items"));
+            PlayerPrefs.SetInt("ItemsNumber" + 0, PlayerPrefs.GetInt("Items"));
         }
         if (itemsNumber == 0)
         {
@@ -293,9 +293,9 @@ public class GameController : MonoBehaviour
     {
         Advertising.ShowBannerAd(BannerAdPosition.Bottom);
         BallNumber = PlayerPrefs.GetInt("ItemsNumber" + stage.ToString());
-        if (PlayerPrefs.GetInt("ItemsNumber" + 0.ToString()) == 0)
+        if (PlayerPrefs.GetInt("ItemsNumber" + 0) == 0)
         {
-            PlayerPrefs.SetInt("ItemsNumber" + 0.ToString(), PlayerPrefs.GetInt("Items"));
+            PlayerPrefs.SetInt("ItemsNumber" + 0, PlayerPrefs.GetInt("Items"));
         }
         timeCadence = PlayerPrefs.GetFloat("timeCadence" + stage.ToString());
         // A missing or non-positive cadence falls back to 3 seconds and is saved so later reads

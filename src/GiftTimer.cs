@@ -22,7 +22,7 @@ public class GiftTimer : MonoBehaviour
         // At 500 gems the item "Achete11" is unlocked and the gift object is hidden for good.
         if( gemsCount >= 500)
         {
-            PlayerPrefs.SetInt("Achete" + 11.ToString(), 1);
+            PlayerPrefs.SetInt("Achete" + 11, 1);
             Cadeau.SetActive(false);
         }
     }
@@ -75,10 +75,9 @@ public class GiftTimer : MonoBehaviour
         PlayerPrefs.SetInt("gemsCount", gemsCount);
         if (gemsCount >= 500)
         {
-            PlayerPrefs.SetInt("Achete" + 11.ToString(), 1);
+            PlayerPrefs.SetInt("Achete" + 11, 1);
             FB.LogAppEvent("unlocked_newCrusher");
         }
-        giftTime = PlayerPrefs.GetFloat("giftTime");
         giftTime = 43200f; //12hours
 
         PlayerPrefs.SetFloat("giftTime", giftTime);

@@ -16,25 +16,25 @@ public class ItemsAnimSelector : MonoBehaviour
     void Start()
     {        
         items = PlayerPrefs.GetInt("Items" + nbr.ToString());
-        if (items >= 21.0)
+        if (items >= 21)
         {
             Cercles.SetActive(true);
             Nuages.SetActive(true);
             Explosion.SetActive(true);
         }
-        else if (items >= 10.0)
+        else if (items >= 10)
         {
             Destroy(Cercles);
             Nuages.SetActive(true);
             Explosion.SetActive(true);
         }
-        else if (items >= 4.0)
+        else if (items >= 4)
         {
             Destroy(Nuages);
             Destroy(Cercles);
             Explosion.SetActive(true);
         }
-        else if (items < 4.0)
+        else if (items < 4)
         {
             Destroy(Explosion);
             Destroy(Nuages);

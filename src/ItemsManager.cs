@@ -66,7 +66,7 @@ public class ItemsManager : MonoBehaviour
         if (nbrToUp > 0)
         {
             // Example: nbrUp 2 and nbrToUp 5 give a fill of 0.4.
-            Fill.fillAmount = (float)nbrUp / (float)nbrToUp;
+            Fill.fillAmount = (float)nbrUp / nbrToUp;
 
             // Star milestones at 4, 10 and 21 levels. Higher tiers also light the lower stars, so
             // the branches are checked from highest to lowest.
@@ -116,7 +116,7 @@ public class ItemsManager : MonoBehaviour
         // runs only when their level is still 0, so progress that was saved is left alone.
         if (nbr == 0)
         {
-            if (PlayerPrefs.GetInt("Items" + 0.ToString()) == 0)
+            if (PlayerPrefs.GetInt("Items" + 0) == 0)
             {
                 Debug.Log("O passe à 1");
                 PlayerPrefs.SetInt("Items" + nbr.ToString(), 1);
@@ -130,7 +130,7 @@ public class ItemsManager : MonoBehaviour
         }
         if (nbr == 9)
         {
-            if (PlayerPrefs.GetInt("Items" + 9.ToString()) == 0)
+            if (PlayerPrefs.GetInt("Items" + 9) == 0)
             {
                 Debug.Log("O passe à 1");
                 PlayerPrefs.SetInt("Items" + nbr.ToString(), 1);

@@ -360,7 +360,7 @@ public class LevelManager : MonoBehaviour
 
         PlayerPrefs.SetInt("level", level);
 
-        FB.LogAppEvent("level_achieved", (float)level);
+        FB.LogAppEvent("level_achieved", level);
 
         // The target grows by a step that depends on the new level: for example 50 goes to 100 on
         // reaching level 2, and from level 11 each level adds 200.

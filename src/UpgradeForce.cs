@@ -29,10 +29,10 @@ public class UpgradeForce : MonoBehaviour
     {
         // Copies unsuffixed level and price keys into the stage 0 keys once, while the stage 0
         // level is still unset, so a save written without stage suffixes keeps its progress.
-        if (PlayerPrefs.GetFloat("timeForce" + 0.ToString()) <= 0)
+        if (PlayerPrefs.GetFloat("timeForce" + 0) <= 0)
         {
-            PlayerPrefs.SetFloat("priceForce" + 0.ToString(), PlayerPrefs.GetFloat("priceForce"));
-            PlayerPrefs.SetFloat("timeForce" + 0.ToString(), PlayerPrefs.GetFloat("timeForce"));
+            PlayerPrefs.SetFloat("priceForce" + 0, PlayerPrefs.GetFloat("priceForce"));
+            PlayerPrefs.SetFloat("timeForce" + 0, PlayerPrefs.GetFloat("timeForce"));
         }
 
         // Scale for the suffixes above T: bbUnit is 1e18, so "bb" starts at 1e18, "cc" at 1e21, "dd"

@@ -30,10 +30,10 @@ public class UpgradeReload : MonoBehaviour {
 
         // Moves unsuffixed reload keys into stage 0 the first time, matching the hit-strength
         // button, so earlier saves carry over; a stage 0 time bought down to 0 stays.
-        if (PlayerPrefs.GetFloat("timeReload" + 0.ToString(), -1) < 0)
+        if (PlayerPrefs.GetFloat("timeReload" + 0, -1) < 0)
         {
-            PlayerPrefs.SetFloat("priceReload" + 0.ToString(), PlayerPrefs.GetFloat("priceReload"));
-            PlayerPrefs.SetFloat("timeReload" + 0.ToString(), PlayerPrefs.GetFloat("timeReload"));
+            PlayerPrefs.SetFloat("priceReload" + 0, PlayerPrefs.GetFloat("priceReload"));
+            PlayerPrefs.SetFloat("timeReload" + 0, PlayerPrefs.GetFloat("timeReload"));
         }
 
         timeReload = PlayerPrefs.GetFloat("timeReload" + stage.ToString());
