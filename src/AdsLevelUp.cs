@@ -14,9 +14,9 @@ public class AdsLevelUp : MonoBehaviour {
     public static bool levelUp = false;
     //! display time text
     public Text uiText;
-    //! game node for test networkfor test network
+    //! game node for test network
     public GameObject DetectNetwork;
-    //! time left before use again super power
+    //! time left of the level up boost
     private float timeLeft;
 
     /**

@@ -105,7 +105,7 @@ public class AdsX2 : MonoBehaviour {
      * \param[out]      void
      * \retval          void
      */
-    IEnumerator LevelUp()
+    IEnumerator DoubleMoney()
     {
         timeLeft = PlayerPrefs.GetFloat("timeX2");
         // Waits the freshly saved 120 seconds in scaled time, and stops early if the object is
@@ -127,7 +127,7 @@ public class AdsX2 : MonoBehaviour {
         // 120 seconds matches the "2min" label.
         timeLeft = 120;
         PlayerPrefs.SetFloat("timeX2", timeLeft);
-        StartCoroutine(LevelUp());
+        StartCoroutine(DoubleMoney());
         UnityAdsScript.pubReload = true;
         Facebook.Unity.FB.LogAppEvent("rewarded_shown");
     }

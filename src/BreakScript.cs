@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /**
- * \file              Breaker.cs
+ * \file              BreakScript.cs
  * \date              2019/03/04 17:31:10
  * \brief             handle all diferent stage and tuto of the game
  */

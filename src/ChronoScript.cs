@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /**
- * \file             Chrono.cs
+ * \file              ChronoScript.cs
  * \date              2019/03/04 17:31:10
  * \brief             handle different timer
  */
